@@ -1,0 +1,6 @@
+namespace TorveRex.Bizlogic
+{
+    public class Base64Helper
+    {
+    }
+}

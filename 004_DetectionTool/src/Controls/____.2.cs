@@ -1,0 +1,21 @@
+using System.Data.Odbc;
+using System.Windows.Forms;
+using System.Security.Cryptography.X509Certificates;
+
+namespace DetectionTool.Controls
+{
+    public class 福建签章 : CheckControl
+    {
+       
+        public override bool IsShowRoot()
+        {
+            return true;
+        }
+
+        public override string GetDeviceNum()
+        {
+            return "";
+        }
+       object FJCACom = null;
+    }
+}
