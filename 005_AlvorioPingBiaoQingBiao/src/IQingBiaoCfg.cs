@@ -1,4 +1,3 @@
-using Alvorio.PingBiao.QingBiao.Db_FaceBase;
 using Alvorio.PingBiao.QingBiao.Eco_DL;
 
 

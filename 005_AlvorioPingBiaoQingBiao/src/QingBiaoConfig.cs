@@ -196,7 +196,7 @@ namespace Alvorio.PingBiao.QingBiao
             else
             {
                 string str3 = base.GetType().Assembly.Location;
-                str3 = str3.Substring(0, str3.LastIndexOf(@"\"));
+                str3 = System.IO.Path.GetDirectoryName(str3);
                 str2 = str3 + @"\QDPDFWriterDlg.dll";
                 if (!File.Exists(str2))
                 {

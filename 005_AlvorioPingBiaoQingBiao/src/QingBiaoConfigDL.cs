@@ -4,11 +4,9 @@ using System.Text;
 using System.IO;
 using System.Xml;
 using System.Web;
-using Alvorio.QingBiao.Rule;
 using System.Resources;
 using System.Reflection;
 using Alvorio.PingBiao.QingBiao.Properties;
-using QDPDFAPI;
 
 namespace Alvorio.PingBiao.QingBiao
 {
@@ -1083,7 +1081,7 @@ namespace Alvorio.PingBiao.QingBiao
             else
             {
                 string location = this.GetType().Assembly.Location;
-                location = location.Substring(0, location.LastIndexOf("\\"));
+                location = System.IO.Path.GetDirectoryName(location);
                 DllFullName= location+"\\QDPDFWriterDlg.dll";
                 if (!File.Exists(DllFullName))
                 {

@@ -589,7 +589,7 @@ namespace Alvorio.PingBiao.QingBiao
             else//wcf
             {
                 string fileurl = GetType().Assembly.Location;
-                fileurl = fileurl.Substring(0, fileurl.LastIndexOf("\\"));
+                fileurl = System.IO.Path.GetDirectoryName(fileurl);
                 dllPath = fileurl + "\\QDPDFWriterDlg.dll";
                 if (!System.IO.File.Exists(dllPath))
                 {

@@ -1189,7 +1189,7 @@ namespace Alvorio.PingBiao.QingBiao
             else
             {
                 string location = this.GetType().Assembly.Location;
-                location = location.Substring(0, location.LastIndexOf("\\"));
+                location = System.IO.Path.GetDirectoryName(location);
                 filePath = location + "\\QDPDFWriterDlg.dll";
 
                 if (!System.IO.File.Exists(filePath))

@@ -576,7 +576,7 @@ namespace Alvorio.PingBiao.QingBiao
             else
             {
                 string location = this.GetType().Assembly.Location;
-                location = location.Substring(0, location.LastIndexOf("\\"));
+                location = System.IO.Path.GetDirectoryName(location);
                 dllfilename = location + "\\QDPDFWriterDlg.dll";
                 if (!System.IO.File.Exists(dllfilename))
                 {

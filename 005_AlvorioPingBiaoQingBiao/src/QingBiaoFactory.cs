@@ -1400,7 +1400,7 @@ namespace Alvorio.PingBiao.QingBiao
 			else
 			{
 				string text = base.GetType().Assembly.Location;
-				text = text.Substring(0, text.LastIndexOf("\\"));
+				text = System.IO.Path.GetDirectoryName(text);
 				this.dllPath = text + "\\QDPDFWriterDlg.dll";
 			}
 			if (!System.IO.File.Exists(this.dllPath))
@@ -1435,7 +1435,7 @@ namespace Alvorio.PingBiao.QingBiao
 			else
 			{
 				string text = base.GetType().Assembly.Location;
-				text = text.Substring(0, text.LastIndexOf("\\"));
+				text = System.IO.Path.GetDirectoryName(text);
 				this.dllPath = text + "\\QDPDFWriterDlg.dll";
 				if (!System.IO.File.Exists(this.dllPath))
 				{

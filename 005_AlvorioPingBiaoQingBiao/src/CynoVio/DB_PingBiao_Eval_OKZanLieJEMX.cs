@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Alvorio.PingBiao.QingBiao.Entity;
 using System.Data;
-using Alvorio.TaskPackage;
 
 namespace Alvorio.PingBiao.QingBiao.CynoVio
 {
@@ -164,7 +163,7 @@ namespace Alvorio.PingBiao.QingBiao.CynoVio
             {
                 PingBiao_TB_ZanLieJEMX value = new Entity.PingBiao_TB_ZanLieJEMX(this);
                 value.GetItems(BiaoDuanGuid, DanWeiGCNo, DanWeiGuid);
-                List<PingBiao_TB_ZanLieJEMX> lstrp = value.GetRepeatQD();
+                var lstrp = value.GetRepeatQD();
                 foreach (PingBiao_TB_ZanLieJEMX tbitem in lstrp)
                 {
                     InsertError_OtherItem(ref dtError, BiaoDuanGuid, tbitem.DanWeiGCNO, tbitem.DanWeiGCName, tbitem.DanWeiGuid, tbitem.DanWeiName, tbitem.Xh, tbitem.Mc, "", "", 1, 0, "100", "暂列金额", "21", 0);

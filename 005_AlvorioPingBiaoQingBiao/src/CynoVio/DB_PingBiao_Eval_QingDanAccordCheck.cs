@@ -4,7 +4,6 @@ using System.Data.SqlClient;
 using System.Web;
 using System.Web.UI;
 using System.Collections.Generic;
-using Alvorio.Utility;
 using Alvorio.PingBiao.QingBiao.Entity;
 using Alvorio.PingBiao.QingBiao;
 using Microsoft.Practices.EnterpriseLibrary.Data;

@@ -5,7 +5,6 @@ using System.Web;
 using System.Web.UI;
 using System.Reflection;
 using System.Data.Common;
-using Alvorio.Utility;
 using Alvorio.PingBiao.QingBiao.Entity;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 

@@ -139,7 +139,7 @@ namespace Alvorio.PingBiao.QingBiao.Eco
             {
                 Alvorio.PingBiao.QingBiao.Entity.PingBiao_TB_CaiLiaoZGMX bll_caiLiaoQD = new Alvorio.PingBiao.QingBiao.Entity.PingBiao_TB_CaiLiaoZGMX(this);
                 bll_caiLiaoQD.GetItems(BiaoDuanGuid, DanWeiGCNo, DanWeiGuid);
-                System.Collections.Generic.List<Alvorio.PingBiao.QingBiao.Entity.PingBiao_TB_CaiLiaoZGMX> lst_caiLiaoQD = bll_caiLiaoQD.GetRepeatQD();
+                var lst_caiLiaoQD = bll_caiLiaoQD.GetRepeatQD();
                 foreach (Alvorio.PingBiao.QingBiao.Entity.PingBiao_TB_CaiLiaoZGMX caiLiao in lst_caiLiaoQD)
                 {
                     this.InsertError_OtherItem(ref dtError_CaiLiaoItem, BiaoDuanGuid, caiLiao.DanWeiGCNO, caiLiao.DanWeiGCName, caiLiao.DanWeiGuid, caiLiao.DanWeiName, caiLiao.Clbh, caiLiao.Mc, "", "", 1, (decimal)0, "100", "暂估材料", "暂估材料重复", caiLiao.Row_ID);

@@ -183,7 +183,7 @@ namespace Alvorio.PingBiao.QingBiao.Eco
             {
                 Alvorio.PingBiao.QingBiao.Entity.PingBiao_TB_FbrgyclMx bll_JiaGongQD = new Alvorio.PingBiao.QingBiao.Entity.PingBiao_TB_FbrgyclMx(this);
                 bll_JiaGongQD.GetItems(BiaoDuanGuid, DanWeiGCNo, DanWeiGuid);
-                List<Alvorio.PingBiao.QingBiao.Entity.PingBiao_TB_FbrgyclMx> lst_JiaGongQD = bll_JiaGongQD.GetRepeatQD();
+                var lst_JiaGongQD = bll_JiaGongQD.GetRepeatQD();
                 foreach (Alvorio.PingBiao.QingBiao.Entity.PingBiao_TB_FbrgyclMx JiaGong in lst_JiaGongQD)
                 {
                     this.InsertError_OtherItem(ref dtError_OtherItem, BiaoDuanGuid, JiaGong.DanWeiGCNO, JiaGong.DanWeiGCName, JiaGong.DanWeiGuid, JiaGong.DanWeiName, JiaGong.Clbh, JiaGong.Mc, "", "", 1, 0, "100", "甲供材料", "甲供材料重复", JiaGong.Row_ID);

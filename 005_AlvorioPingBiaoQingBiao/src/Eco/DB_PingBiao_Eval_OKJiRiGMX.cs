@@ -204,7 +204,7 @@ namespace Alvorio.PingBiao.QingBiao.Eco
             {
                 PingBiao_TB_JiRiGMX jrg = new PingBiao_TB_JiRiGMX(this);
                 jrg.GetItems(BiaoDuanGuid, DanWeiGCNo, DanWeiGuid);
-                List<PingBiao_TB_JiRiGMX> lstRepeat = jrg.GetRepeatQD();
+                var lstRepeat = jrg.GetRepeatQD();
                 foreach (PingBiao_TB_JiRiGMX jrgItem in lstRepeat)
                 {
                     InsertError_OtherItem(ref dtError_OtherItem, BiaoDuanGuid, jrgItem.DanWeiGCNO, jrgItem.DanWeiGCName, jrgItem.DanWeiGuid, jrgItem.DanWeiName, jrgItem.Xh, jrgItem.Mc, "", "", 1, 0, "100", "计日工", "计日工重复", 0);

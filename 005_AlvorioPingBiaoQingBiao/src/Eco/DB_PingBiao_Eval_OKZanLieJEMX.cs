@@ -200,7 +200,7 @@ namespace Alvorio.PingBiao.QingBiao.Eco
             {
                 Alvorio.PingBiao.QingBiao.Entity.PingBiao_TB_ZanLieJEMX tbZanLie = new PingBiao_TB_ZanLieJEMX(this);
                 tbZanLie.GetItems(BiaoDuanGuid, DanWeiGCNo, DanWeiGuid);
-                List<PingBiao_TB_ZanLieJEMX> lstTbzanlie = tbZanLie.GetRepeatQD();
+                var lstTbzanlie = tbZanLie.GetRepeatQD();
                 foreach (PingBiao_TB_ZanLieJEMX qd in lstTbzanlie)
                 {
                     InsertError_OtherItem(ref dtError_OtherItem, BiaoDuanGuid, qd.DanWeiGCNO, qd.DanWeiGCName, qd.DanWeiGuid, qd.DanWeiName

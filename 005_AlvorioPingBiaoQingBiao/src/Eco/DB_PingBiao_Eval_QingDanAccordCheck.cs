@@ -469,7 +469,7 @@ namespace Alvorio.PingBiao.QingBiao.Eco
             {
                 PingBiao_TB_QingDanBTItem bll = new PingBiao_TB_QingDanBTItem(this);
                 bll.GetItems(BiaoDuanGuid, DanWeiGCNo, DanWeiGuid);
-                List<PingBiao_TB_QingDanBTItem> list = bll.GetRepeatQD();
+                var list = bll.GetRepeatQD();
                 foreach (PingBiao_TB_QingDanBTItem item in list)
                 {
                     InsertError_QingDanItem(

@@ -1,7 +1,6 @@
 using System;
 using System.Data.Common;
 using System.Data;
-using Alvorio.PingBiao.OleDbHelper;
 using System.Reflection;
 
 namespace Alvorio.PingBiao.QingBiao.Eco

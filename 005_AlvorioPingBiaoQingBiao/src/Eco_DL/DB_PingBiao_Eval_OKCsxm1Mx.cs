@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Alvorio.PingBiao.QingBiao.Eco_IDL;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using System.Data;
 using System.Data.Common;

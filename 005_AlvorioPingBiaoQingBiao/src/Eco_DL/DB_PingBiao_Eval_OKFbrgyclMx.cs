@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using System.Data;
 using System.Data.Common;
-using Alvorio.PingBiao.QingBiao.Eco_IDL;
 using Alvorio.PingBiao.QingBiao.Entity;
 
 namespace Alvorio.PingBiao.QingBiao.Eco_DL

@@ -130,7 +130,7 @@ namespace Alvorio.PingBiao.QingBiao.Eco_DL
 
                 PingBiao_TB_JiRiGMX entity = new PingBiao_TB_JiRiGMX(this);
                 entity.GetItems(BiaoDuanGuid, DanWeiGCNo, DanWeiGuid);
-                List<PingBiao_TB_JiRiGMX> lstJRGTB = entity.GetRepeatQD();
+                var lstJRGTB = entity.GetRepeatQD();
 
                 foreach (PingBiao_TB_JiRiGMX tb in lstJRGTB)
                 {

@@ -135,7 +135,7 @@ namespace Alvorio.PingBiao.QingBiao.Eco_JT
                 //查询当前单位工程内重复项
                 PingBiao_TB_QingDanItem qdtb = new PingBiao_TB_QingDanItem(this);
                 qdtb.GetItems(BiaoDuanGuid, DanWeiGCNo, DanWeiGuid);
-                List<PingBiao_TB_QingDanItem> repeatQDS = qdtb.GetRepeatQD();
+                var repeatQDS = qdtb.GetRepeatQD();
                 
                 foreach (PingBiao_TB_QingDanItem item in repeatQDS)
                  {

@@ -3,7 +3,6 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Web;
 using System.Web.UI;
-using Alvorio.Utility;
 using Alvorio.PingBiao.QingBiao;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using System.Data.Common;

@@ -145,7 +145,7 @@ namespace Alvorio.PingBiao.QingBiao.Eco_SL
             {
                 PingBiao_TB_QingDanItem qdtb = new PingBiao_TB_QingDanItem(this);
                 qdtb.GetItems(BiaoDuanGuid, DanWeiGCNo, DanWeiGuid);
-                List<PingBiao_TB_QingDanItem> repeatQDS = qdtb.GetRepeatQD();
+                var repeatQDS = qdtb.GetRepeatQD();
                 foreach (PingBiao_TB_QingDanItem item in repeatQDS)
                 {
                     InsertError_QingDanItem(ref dtNew, BiaoDuanGuid, item.DanWeiGCNO, item.DanWeiGCName, item.DanWeiGuid, item.DanWeiName, item.QingDanNO, item.QingDanName,

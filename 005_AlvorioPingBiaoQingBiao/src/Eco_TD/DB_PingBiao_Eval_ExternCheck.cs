@@ -1,5 +1,4 @@
 using System.Data.Common;
-using Alvorio.PingBiao.OleDbHelper;
 
 namespace Alvorio.PingBiao.QingBiao.Eco_TD
 {

@@ -175,7 +175,7 @@ namespace Alvorio.PingBiao.QingBiao.Eco_TD
             {
                 PingBiao_TB_CaiLiaoZGMX db = new PingBiao_TB_CaiLiaoZGMX(this);
                 db.GetItems(BiaoDuanGuid, DanWeiGCNo, DanWeiGuid);
-                List<PingBiao_TB_CaiLiaoZGMX> lstdata = db.GetRepeatQD();
+                var lstdata = db.GetRepeatQD();
                 foreach (PingBiao_TB_CaiLiaoZGMX key in lstdata)
                 {
                     InsertError_OtherItem(ref dtError, BiaoDuanGuid, key.DanWeiGCNO, key.DanWeiGCName, key.DanWeiGuid,

@@ -149,7 +149,7 @@ namespace Alvorio.PingBiao.QingBiao.Eco_TD
             {
                 PingBiao_TB_FbrgyclMx db = new PingBiao_TB_FbrgyclMx(this);
                 db.GetItems(BiaoDuanGuid, DanWeiGCNo, DanWeiGuid);
-                List<PingBiao_TB_FbrgyclMx> lstdata = db.GetRepeatQD();
+                var lstdata = db.GetRepeatQD();
                 foreach (PingBiao_TB_FbrgyclMx key in lstdata)
                 {
                     InsertError_OtherItem(ref dtError, BiaoDuanGuid, key.DanWeiGCNO, key.DanWeiGCName, key.DanWeiGuid,

@@ -123,7 +123,7 @@ namespace Alvorio.PingBiao.QingBiao.Eco_TD
                 PingBiao_TB_JiRiGMX tbjrg = new PingBiao_TB_JiRiGMX(this);
                 tbjrg.GetItems(BiaoDuanGuid, DanWeiGCNo, DanWeiGuid);
                 //检查是否有重复的计日工项目
-                List<PingBiao_TB_JiRiGMX> lstRepeatItem = tbjrg.GetRepeatQD();
+                var lstRepeatItem = tbjrg.GetRepeatQD();
                 foreach (PingBiao_TB_JiRiGMX item in lstRepeatItem)
                 {
                     InsertError_OtherItem(ref dtError, BiaoDuanGuid, item.DanWeiGCNO, item.DanWeiGCName, item.DanWeiGuid, item.DanWeiName, item.Xh, item.Mc, "", "", 1, 0, "100", "计日工","24", 0);

@@ -4,7 +4,6 @@ using System.Data;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using System.Data.SqlClient;
 using System.Data.Common;
-using Microsoft.Practices.EnterpriseLibrary.Data.Sql;
 using System.Collections.ObjectModel;
 
 
