@@ -13,10 +13,19 @@ namespace GarteRel
             InitializeComponent();
         }
 
+        private void btnQingBiao_Click(object sender, EventArgs e)
+        {
+            using (FrmQingBiao frm = new FrmQingBiao())
+            {
+                frm.ShowDialog(this);
+            }
+        }
+
         #region Windows 窗体设计器生成的代码
 
         private System.ComponentModel.IContainer components = null;
         private System.Windows.Forms.FlowLayoutPanel flpEntry;
+        private System.Windows.Forms.Button btnQingBiao;
 
         protected override void Dispose(bool disposing)
         {
@@ -30,10 +39,13 @@ namespace GarteRel
         private void InitializeComponent()
         {
             this.flpEntry = new System.Windows.Forms.FlowLayoutPanel();
+            this.btnQingBiao = new System.Windows.Forms.Button();
+            this.flpEntry.SuspendLayout();
             this.SuspendLayout();
             // 
             // flpEntry
             // 
+            this.flpEntry.Controls.Add(this.btnQingBiao);
             this.flpEntry.Dock = System.Windows.Forms.DockStyle.Fill;
             this.flpEntry.FlowDirection = System.Windows.Forms.FlowDirection.TopDown;
             this.flpEntry.Location = new System.Drawing.Point(0, 0);
@@ -41,6 +53,14 @@ namespace GarteRel
             this.flpEntry.Padding = new System.Windows.Forms.Padding(12);
             this.flpEntry.Size = new System.Drawing.Size(284, 261);
             this.flpEntry.TabIndex = 0;
+            // 
+            // btnQingBiao
+            // 
+            this.btnQingBiao.Name = "btnQingBiao";
+            this.btnQingBiao.Size = new System.Drawing.Size(240, 30);
+            this.btnQingBiao.TabIndex = 5;
+            this.btnQingBiao.Text = "清标";
+            this.btnQingBiao.Click += new System.EventHandler(this.btnQingBiao_Click);
             // 
             // FrmMain
             // 
@@ -53,6 +73,7 @@ namespace GarteRel
             this.Name = "FrmMain";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "清标工具";
+            this.flpEntry.ResumeLayout(false);
             this.ResumeLayout(false);
 
         }

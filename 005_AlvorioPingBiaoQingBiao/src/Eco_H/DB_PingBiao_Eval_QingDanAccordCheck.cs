@@ -135,6 +135,12 @@ namespace Alvorio.PingBiao.QingBiao.Eco_H
         private DataSet dataset = null;
         public void BeginInsert()
         {
+            //字段顺序与 InsertError 中的 rowValues 一致
+            sd = new SqlDataAdapter("select RowGuid,BiaoDuanGuid,DanWeiGCNo,DanWeiGCName,DanWeiGuid,DanWeiName,QingDanNO,QingDanName,ErrorContent,RightContent,ErrorNum,TiaoZhengTotal,ISTiaoZheng,TiaoZhengType,TiaoZhengRemark,ErrorType,RowID_QingDanItem from PingBiao_Eval_QingDanAccordCheck where 1=2"
+                , System.Configuration.ConfigurationManager.ConnectionStrings["AlvorioMis_ConnectionString"].ConnectionString);
+            sd.InsertCommand = new SqlCommandBuilder(sd).GetInsertCommand();
+            dataset = new DataSet();
+            sd.FillSchema(dataset, SchemaType.Source);
         }
 
         public void CommonData()
