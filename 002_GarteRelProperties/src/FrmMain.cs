@@ -21,11 +21,20 @@ namespace GarteRel
             }
         }
 
+        private void btnHuanJingJianCe_Click(object sender, EventArgs e)
+        {
+            using (FrmHuanJingJianCe frm = new FrmHuanJingJianCe())
+            {
+                frm.ShowDialog(this);
+            }
+        }
+
         #region Windows 窗体设计器生成的代码
 
         private System.ComponentModel.IContainer components = null;
         private System.Windows.Forms.FlowLayoutPanel flpEntry;
         private System.Windows.Forms.Button btnQingBiao;
+        private System.Windows.Forms.Button btnHuanJingJianCe;
 
         protected override void Dispose(bool disposing)
         {
@@ -40,11 +49,13 @@ namespace GarteRel
         {
             this.flpEntry = new System.Windows.Forms.FlowLayoutPanel();
             this.btnQingBiao = new System.Windows.Forms.Button();
+            this.btnHuanJingJianCe = new System.Windows.Forms.Button();
             this.flpEntry.SuspendLayout();
             this.SuspendLayout();
             // 
             // flpEntry
             // 
+            this.flpEntry.Controls.Add(this.btnHuanJingJianCe);
             this.flpEntry.Controls.Add(this.btnQingBiao);
             this.flpEntry.Dock = System.Windows.Forms.DockStyle.Fill;
             this.flpEntry.FlowDirection = System.Windows.Forms.FlowDirection.TopDown;
@@ -53,6 +64,14 @@ namespace GarteRel
             this.flpEntry.Padding = new System.Windows.Forms.Padding(12);
             this.flpEntry.Size = new System.Drawing.Size(284, 261);
             this.flpEntry.TabIndex = 0;
+            // 
+            // btnHuanJingJianCe
+            // 
+            this.btnHuanJingJianCe.Name = "btnHuanJingJianCe";
+            this.btnHuanJingJianCe.Size = new System.Drawing.Size(240, 30);
+            this.btnHuanJingJianCe.TabIndex = 1;
+            this.btnHuanJingJianCe.Text = "环境检测";
+            this.btnHuanJingJianCe.Click += new System.EventHandler(this.btnHuanJingJianCe_Click);
             // 
             // btnQingBiao
             // 

@@ -1,0 +1,114 @@
+using System;
+using System.IO;
+using System.Security.Cryptography.X509Certificates;
+using DetectionTool.Bizlogic;
+using Microsoft.Win32;
+using Xunit;
+
+namespace GarteRel.Tests
+{
+    public class HuanJingJianCeTest
+    {
+        private static string Key
+        {
+            get { return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "CAKey.pfx"); }
+        }
+
+        private static FrmHuanJingJianCe JianCe()
+        {
+            FrmHuanJingJianCe frm = new FrmHuanJingJianCe();
+            frm.JianCe();
+            return frm;
+        }
+
+        [Fact]
+        public void 插入key时加解密签名验签通过并读出有效期与序列号()
+        {
+            X509Certificate2 cert = new X509Certificate2(Key, "");
+            using (FrmHuanJingJianCe frm = JianCe())
+            {
+                Assert.Equal("点聚", frm.GetResult("签章类型"));
+                Assert.Equal("通过", frm.GetResult("CA接口初始化"));
+                Assert.Equal("通过", frm.GetResult("加密"));
+                Assert.Equal("通过", frm.GetResult("解密"));
+                Assert.Equal("通过", frm.GetResult("签名"));
+                Assert.Equal("通过", frm.GetResult("验证签名"));
+                Assert.Equal(cert.NotAfter.ToString("yyyy-MM-dd HH:mm:ss"), frm.GetResult("key证书有效期"));
+                Assert.Equal(cert.SerialNumber, frm.GetResult("key序列号"));
+            }
+        }
+
+        [Fact]
+        public void 拔出key时各项不通过()
+        {
+            File.Move(Key, Key + ".bak");
+            try
+            {
+                using (FrmHuanJingJianCe frm = JianCe())
+                {
+                    Assert.Equal("未通过", frm.GetResult("CA接口初始化"));
+                    Assert.Equal("未通过", frm.GetResult("加密"));
+                    Assert.Equal("未通过", frm.GetResult("验证签名"));
+                    Assert.Equal("", frm.GetResult("key序列号"));
+                }
+            }
+            finally
+            {
+                File.Move(Key + ".bak", Key);
+            }
+        }
+
+        [Fact]
+        public void 证书库中的证书与注册的签章控件()
+        {
+            X509Certificate2 cert = new X509Certificate2(Key, "");
+            X509Store my = new X509Store(StoreName.My, StoreLocation.CurrentUser);
+            X509Store root = new X509Store(StoreName.Root, StoreLocation.CurrentUser);
+            my.Open(OpenFlags.ReadWrite);
+            root.Open(OpenFlags.ReadWrite);
+            my.Add(cert);
+            root.Add(cert);
+            string clsid = Guid.NewGuid().ToString();
+            using (RegistryKey key = Registry.ClassesRoot.CreateSubKey(@"HWPOSTIL.HWPostilCtrl.1\CLSID"))
+            {
+                key.SetValue("", "{" + clsid + "}");
+            }
+            using (RegistryKey key = Registry.ClassesRoot.CreateSubKey(@"CLSID\{" + clsid + @"}\InprocServer32"))
+            {
+                key.SetValue("", typeof(Sys).Assembly.Location);
+            }
+            try
+            {
+                using (FrmHuanJingJianCe frm = JianCe())
+                {
+                    Assert.Equal(Convert.ToString(cert.NotAfter), frm.GetResult("证书有效期"));
+                    Assert.Equal("通过", frm.GetResult("根证书"));
+                    Assert.Equal("通过 " + Sys.GetFileVersion(typeof(Sys).Assembly.Location), frm.GetResult("签章控件"));
+                    Assert.Equal("未通过 ", frm.GetResult("解密控件"));
+                }
+            }
+            finally
+            {
+                Registry.ClassesRoot.DeleteSubKeyTree("HWPOSTIL.HWPostilCtrl.1");
+                Registry.ClassesRoot.DeleteSubKeyTree(@"CLSID\{" + clsid + "}");
+                my.Remove(cert);
+                root.Remove(cert);
+                my.Close();
+                root.Close();
+            }
+        }
+
+        [Fact]
+        public void 系统检测出错的项显示出错信息()
+        {
+            using (FrmHuanJingJianCe frm = JianCe())
+            {
+                Assert.Equal((IntPtr.Size * 8).ToString(), frm.GetResult("系统位数"));
+                //Linux 上没有 Windows 的注册表项
+                Assert.StartsWith("出错：", frm.GetResult("操作系统"));
+                Assert.Equal("未通过", frm.GetResult("Access驱动"));
+            }
+            DealCertificates.delCertificates();
+        }
+    }
+}
