@@ -29,12 +29,30 @@ namespace GarteRel
             }
         }
 
+        private void btnTouBiaoWenJian_Click(object sender, EventArgs e)
+        {
+            using (FrmTouBiaoWenJian frm = new FrmTouBiaoWenJian())
+            {
+                frm.ShowDialog(this);
+            }
+        }
+
+        private void btnPingFenDian_Click(object sender, EventArgs e)
+        {
+            using (FrmPingFenDian frm = new FrmPingFenDian())
+            {
+                frm.ShowDialog(this);
+            }
+        }
+
         #region Windows 窗体设计器生成的代码
 
         private System.ComponentModel.IContainer components = null;
         private System.Windows.Forms.FlowLayoutPanel flpEntry;
         private System.Windows.Forms.Button btnQingBiao;
         private System.Windows.Forms.Button btnHuanJingJianCe;
+        private System.Windows.Forms.Button btnTouBiaoWenJian;
+        private System.Windows.Forms.Button btnPingFenDian;
 
         protected override void Dispose(bool disposing)
         {
@@ -50,12 +68,16 @@ namespace GarteRel
             this.flpEntry = new System.Windows.Forms.FlowLayoutPanel();
             this.btnQingBiao = new System.Windows.Forms.Button();
             this.btnHuanJingJianCe = new System.Windows.Forms.Button();
+            this.btnTouBiaoWenJian = new System.Windows.Forms.Button();
+            this.btnPingFenDian = new System.Windows.Forms.Button();
             this.flpEntry.SuspendLayout();
             this.SuspendLayout();
             // 
             // flpEntry
             // 
             this.flpEntry.Controls.Add(this.btnHuanJingJianCe);
+            this.flpEntry.Controls.Add(this.btnTouBiaoWenJian);
+            this.flpEntry.Controls.Add(this.btnPingFenDian);
             this.flpEntry.Controls.Add(this.btnQingBiao);
             this.flpEntry.Dock = System.Windows.Forms.DockStyle.Fill;
             this.flpEntry.FlowDirection = System.Windows.Forms.FlowDirection.TopDown;
@@ -72,6 +94,22 @@ namespace GarteRel
             this.btnHuanJingJianCe.TabIndex = 1;
             this.btnHuanJingJianCe.Text = "环境检测";
             this.btnHuanJingJianCe.Click += new System.EventHandler(this.btnHuanJingJianCe_Click);
+            // 
+            // btnTouBiaoWenJian
+            // 
+            this.btnTouBiaoWenJian.Name = "btnTouBiaoWenJian";
+            this.btnTouBiaoWenJian.Size = new System.Drawing.Size(240, 30);
+            this.btnTouBiaoWenJian.TabIndex = 2;
+            this.btnTouBiaoWenJian.Text = "投标文件";
+            this.btnTouBiaoWenJian.Click += new System.EventHandler(this.btnTouBiaoWenJian_Click);
+            // 
+            // btnPingFenDian
+            // 
+            this.btnPingFenDian.Name = "btnPingFenDian";
+            this.btnPingFenDian.Size = new System.Drawing.Size(240, 30);
+            this.btnPingFenDian.TabIndex = 3;
+            this.btnPingFenDian.Text = "评分点";
+            this.btnPingFenDian.Click += new System.EventHandler(this.btnPingFenDian_Click);
             // 
             // btnQingBiao
             // 

@@ -7,7 +7,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Xml;
 using Alvorio.CtlSkin;
-using TorveRex.Bizlogic.BLL;
 
 namespace LorroLin.ViewZBFile
 {

@@ -4,7 +4,7 @@ using System.IO;
 using System.Security.Cryptography;
 using System.Windows.Forms;
 using System.Threading;
-using TorveRex.Bizlogic.Golobal;
+using static TorveRex.Bizlogic.Golobal;
 
 namespace TorveRex.Bizlogic.Common
 {

@@ -6,7 +6,7 @@ using System.Diagnostics;
 using System.Data;
 using System.Data.OleDb;
 using TorveRex.Bizlogic.@global;
-using TorveRex.Bizlogic.Golobal;
+using static TorveRex.Bizlogic.Golobal;
 
 namespace TorveRex.Bizlogic.Common
 {

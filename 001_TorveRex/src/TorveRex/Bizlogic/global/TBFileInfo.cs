@@ -141,7 +141,7 @@ namespace TorveRex.Bizlogic.global
                 //解压后查找TB.XML文件
                 xDoc = new XmlDocument();
                 xDoc.XmlResolver = null;
-                xDoc.Load(this.TmpPath + @"\TB.xml");
+                xDoc.Load(Path.Combine(this.TmpPath, "TB.xml"));
 
                 BiaoShuPath = TmpPath + @"\BiaoShu\";
 
@@ -186,15 +186,15 @@ namespace TorveRex.Bizlogic.global
 
                 //生成文件
                 string zbFileName = "zb.zip";
-                File.WriteAllBytes(TmpPath + @"\" + zbFileName, doc);
+                File.WriteAllBytes(Path.Combine(TmpPath, zbFileName), doc);
 
                 //生成文件夹
-                if (Directory.Exists(TmpPath + @"\ZB"))
+                if (Directory.Exists(Path.Combine(TmpPath, "ZB")))
                 {
-                    Directory.Delete(TmpPath + @"\ZB", true);
+                    Directory.Delete(Path.Combine(TmpPath, "ZB"), true);
                 }
                 ZipFile zFile = new ZipFile();
-                zFile.UnZipFile(TmpPath + @"\" + zbFileName, TmpPath + @"\ZB", "");
+                zFile.UnZipFile(Path.Combine(TmpPath, zbFileName), Path.Combine(TmpPath, "ZB"), "");
             }
         }
 
@@ -269,12 +269,12 @@ namespace TorveRex.Bizlogic.global
         {
             try
             {
-                string TmpZhenZhu = Application.StartupPath + @"\FileTemp\" + Guid.NewGuid();
+                string TmpZhenZhu = Path.Combine(Application.StartupPath, "FileTemp", Guid.NewGuid().ToString());
                 Directory.CreateDirectory(TmpZhenZhu);
 
                 string zsTmp = "zs.tmp";
                 string zsZip = "zs.zip";
-                FileStream FS = File.Open(TmpZhenZhu + @"\" + zsTmp, FileMode.Create);
+                FileStream FS = File.Open(Path.Combine(TmpZhenZhu, zsTmp), FileMode.Create);
                 XmlReader xReader = XmlReader.Create(Filepath);
                 while (xReader.Read())
                 {
@@ -304,9 +304,9 @@ namespace TorveRex.Bizlogic.global
                 FS.Close();
                 xReader.Close();
 
-                FilesBase64Decoder fb = new FilesBase64Decoder(TmpZhenZhu + @"\" + zsTmp, TmpZhenZhu + @"\" + zsZip);
+                FilesBase64Decoder fb = new FilesBase64Decoder(Path.Combine(TmpZhenZhu, zsTmp), Path.Combine(TmpZhenZhu, zsZip));
                 fb.Decode();
-                Filepath = TmpZhenZhu + @"\" + zsZip;
+                Filepath = Path.Combine(TmpZhenZhu, zsZip);
 
             }
             catch
