@@ -45,6 +45,14 @@ namespace GarteRel
             }
         }
 
+        private void btnExcelImport_Click(object sender, EventArgs e)
+        {
+            using (FrmExcelImport frm = new FrmExcelImport())
+            {
+                frm.ShowDialog(this);
+            }
+        }
+
         #region Windows 窗体设计器生成的代码
 
         private System.ComponentModel.IContainer components = null;
@@ -53,6 +61,7 @@ namespace GarteRel
         private System.Windows.Forms.Button btnHuanJingJianCe;
         private System.Windows.Forms.Button btnTouBiaoWenJian;
         private System.Windows.Forms.Button btnPingFenDian;
+        private System.Windows.Forms.Button btnExcelImport;
 
         protected override void Dispose(bool disposing)
         {
@@ -70,6 +79,7 @@ namespace GarteRel
             this.btnHuanJingJianCe = new System.Windows.Forms.Button();
             this.btnTouBiaoWenJian = new System.Windows.Forms.Button();
             this.btnPingFenDian = new System.Windows.Forms.Button();
+            this.btnExcelImport = new System.Windows.Forms.Button();
             this.flpEntry.SuspendLayout();
             this.SuspendLayout();
             // 
@@ -78,6 +88,7 @@ namespace GarteRel
             this.flpEntry.Controls.Add(this.btnHuanJingJianCe);
             this.flpEntry.Controls.Add(this.btnTouBiaoWenJian);
             this.flpEntry.Controls.Add(this.btnPingFenDian);
+            this.flpEntry.Controls.Add(this.btnExcelImport);
             this.flpEntry.Controls.Add(this.btnQingBiao);
             this.flpEntry.Dock = System.Windows.Forms.DockStyle.Fill;
             this.flpEntry.FlowDirection = System.Windows.Forms.FlowDirection.TopDown;
@@ -110,6 +121,14 @@ namespace GarteRel
             this.btnPingFenDian.TabIndex = 3;
             this.btnPingFenDian.Text = "评分点";
             this.btnPingFenDian.Click += new System.EventHandler(this.btnPingFenDian_Click);
+            // 
+            // btnExcelImport
+            // 
+            this.btnExcelImport.Name = "btnExcelImport";
+            this.btnExcelImport.Size = new System.Drawing.Size(240, 30);
+            this.btnExcelImport.TabIndex = 4;
+            this.btnExcelImport.Text = "Excel导入";
+            this.btnExcelImport.Click += new System.EventHandler(this.btnExcelImport_Click);
             // 
             // btnQingBiao
             // 

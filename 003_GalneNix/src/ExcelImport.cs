@@ -12,7 +12,6 @@ using Alvorio.CtlSkin;
 using GalneNix.Common;
 using GalneNix.DataReExcel;
 using System.Configuration;
-using Alvorio.Common;
 
 namespace GalneNix
 {
@@ -322,10 +321,10 @@ namespace GalneNix
             }
             else
             {
-                var dir = Application.StartupPath + "\\Tmp\\";
+                var dir = Path.Combine(Application.StartupPath, "Tmp");
                 if (!Directory.Exists(dir)) Directory.CreateDirectory(dir);
 
-                dir = dir + Guid.NewGuid().ToString() + ".pdf";
+                dir = Path.Combine(dir, Guid.NewGuid().ToString() + ".pdf");
 
                 ConvertToPDF ToPDF = new ConvertToPDF();
                 if (comboBox1.SelectedItem != null)  ToPDF.ConvertExcel2PDF(ExcelPath, dir, ConfigurationManager.AppSettings["PDFPrinterName"], comboBox1.SelectedItem.ToString());
