@@ -1,6 +1,4 @@
 using System;
-using System.Data;
-using System.Data.Common;
 using System.Windows.Forms;
 using GalneNix;
 using GalneNix.Bizlogic;
@@ -16,17 +14,10 @@ namespace GarteRel
         public FrmExcelImport()
         {
             InitializeComponent();
-            cboTable.DataSource = ExecuteDataView("select TableGuid,TableName from Convert_TableInfo");
-            cboDanWeiGC.DataSource = ExecuteDataView("select DanWeiGCNo,DanWeiGCName from PingBiao_ZB_DanWeiGC where BiaoDuanGuid=@BiaoDuanGuid and DanWeiGuid='ZB001' and GCType='2'");
-            cboDanWei.DataSource = ExecuteDataView("select 'ZB001' as DanWeiGuid,'招标人' as DanWeiName union all select DanWeiGuid,DanWeiName from PingBiao_KaibiaoTouBiao where BiaoDuanGuid=@BiaoDuanGuid");
+            cboTable.DataSource = QingBiaoDB.Instance.ExecuteDataView("select TableGuid,TableName from Convert_TableInfo");
+            cboDanWeiGC.DataSource = QingBiaoDB.Instance.ExecuteDataView("select DanWeiGCNo,DanWeiGCName from PingBiao_ZB_DanWeiGC where BiaoDuanGuid=@BiaoDuanGuid and DanWeiGuid='ZB001' and GCType='2'");
+            cboDanWei.DataSource = QingBiaoDB.Instance.ExecuteDataView("select 'ZB001' as DanWeiGuid,'招标人' as DanWeiName union all select DanWeiGuid,DanWeiName from PingBiao_KaibiaoTouBiao where BiaoDuanGuid=@BiaoDuanGuid");
             cboProjectType.SelectedIndex = 0;
-        }
-
-        private static DataView ExecuteDataView(string sql)
-        {
-            DbCommand cmd = QingBiaoDB.Instance.Db.GetSqlStringCommand(sql);
-            QingBiaoDB.Instance.Db.AddInParameter(cmd, "BiaoDuanGuid", DbType.String, QingBiaoDB.Instance.BiaoDuanGuid);
-            return QingBiaoDB.Instance.Db.ExecuteDataView(cmd);
         }
 
         /// <summary>

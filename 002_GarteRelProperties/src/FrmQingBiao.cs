@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Data.Common;
 using System.Windows.Forms;
 using Alvorio.PingBiao.QingBiao;
 using GarteRel.Bizlogic;
@@ -84,9 +83,7 @@ namespace GarteRel
         public void ShowResult()
         {
             string table = cboResult.SelectedItem.ToString().Split(' ')[0];
-            DbCommand cmd = QingBiaoDB.Instance.Db.GetSqlStringCommand("select * from " + table + " where BiaoDuanGuid=@BiaoDuanGuid");
-            QingBiaoDB.Instance.Db.AddInParameter(cmd, "BiaoDuanGuid", DbType.String, QingBiaoDB.Instance.BiaoDuanGuid);
-            dgvResult.DataSource = QingBiaoDB.Instance.Db.ExecuteDataView(cmd);
+            dgvResult.DataSource = QingBiaoDB.Instance.ExecuteDataView("select * from " + table + " where BiaoDuanGuid=@BiaoDuanGuid");
         }
 
         public DataView Result

@@ -1,5 +1,6 @@
 using System;
 using System.Configuration;
+using System.Data;
 using System.Data.Common;
 using System.IO;
 using System.Windows.Forms;
@@ -70,6 +71,16 @@ namespace GarteRel.Bizlogic
         public string DQInfo
         {
             get { return ConfigurationManager.AppSettings["SysXiaQuCode"]; }
+        }
+
+        /// <summary>
+        /// 执行查询，参数 @BiaoDuanGuid 为当前标段
+        /// </summary>
+        public DataView ExecuteDataView(string sql)
+        {
+            DbCommand cmd = m_Db.GetSqlStringCommand(sql);
+            m_Db.AddInParameter(cmd, "BiaoDuanGuid", DbType.String, BiaoDuanGuid);
+            return m_Db.ExecuteDataView(cmd);
         }
 
         /// <summary>
