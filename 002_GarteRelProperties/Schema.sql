@@ -23,7 +23,7 @@ CREATE TABLE PingBiao_TB_MeasureItem (BelongXiaQuCode TEXT, BiaoDuanGuid TEXT, D
 CREATE TABLE PingBiao_TB_OtherItem (BelongXiaQuCode TEXT, BiaoDuanGuid TEXT, DanWeiGCName TEXT, DanWeiGCNo TEXT, DanWeiGuid TEXT, DanWeiName TEXT, DW TEXT, GCType TEXT, ISBiaoDi TEXT, ISValidCheckTZ TEXT, OperateDate TEXT, OperateUserName TEXT, OrderNum TEXT, OtherItemName TEXT, OtherItemType TEXT, OtherItemType_MX TEXT, Remark TEXT, Row_ID INTEGER, RowGuid TEXT, TotalPrice REAL, TotalPrice_OK REAL, YearFlag TEXT);
 CREATE TABLE PingBiao_TB_QdCSData (BeiZhu TEXT, BelongXiaQuCode TEXT, BiaoDuanGuid TEXT, BookMarkName TEXT, CanShuData TEXT, CanShuName TEXT, CanShuNeedQB TEXT, CanShuNumber INTEGER, DanWeiGcName TEXT, DanWeiGcNo TEXT, DanWeiGuid TEXT, DanWeiName TEXT, OperateDate TEXT, OperateUserName TEXT, Row_ID INTEGER, RowGuid TEXT, YearFlag TEXT);
 CREATE TABLE PingBiao_TB_QdFb (BiaoDuanGuid TEXT, Bz TEXT, DanWeiGCName TEXT, DanWeiGCNO TEXT, DanWeiGuid TEXT, DanWeiName TEXT, Je REAL, lb TEXT, Mc TEXT, Quantity REAL, Row_ID INTEGER, Unit TEXT, Xh TEXT, ZGJ REAL, ZongheTotalPrice REAL, ZongheUnitPrice REAL);
-CREATE TABLE PingBiao_TB_QingDanItem (BelongXiaQuCode TEXT, BiaoDuanGuid TEXT, DanWeiGCName TEXT, DanWeiGCNO TEXT, DanWeiGuid TEXT, DanWeiName TEXT, DuoQueX TEXT, Fcf REAL, Gcnr TEXT, IS_Accord_TZ TEXT, js TEXT, Jsgz TEXT, LaborUnitPrice REAL, LaborUnitPrice_OK REAL, MachineUnitPrice REAL, MachineUnitPrice_OK REAL, MaterialUnitPrice REAL, MaterialUnitPrice_OK REAL, OperateDate TEXT, OperateUserName TEXT, OverheadUnitPrice REAL, OverheadUnitPrice_OK REAL, Parent_Qdbm TEXT, Profit REAL, Profit_OK REAL, QingDanName TEXT, QingDanName_OK TEXT, QingDanNO TEXT, QingDanType INTEGER, Quantity REAL, Quantity_OK REAL, Remark TEXT, RiskUnitPrice REAL, Row_ID INTEGER, RowGuid TEXT, Unit TEXT, Unit_OK TEXT, Xh TEXT, XiangMuTZ TEXT, XiangMuTZ_OK TEXT, YearFlag TEXT, Zcf REAL, Zgj REAL, zgj_OK REAL, Zgr REAL, ZongHeTotalPrice REAL, ZongHeTotalPrice_OK REAL, ZongHeUnitPrice REAL, ZongHeUnitPrice_OK REAL);
+CREATE TABLE PingBiao_TB_QingDanItem (BelongXiaQuCode TEXT, BiaoDuanGuid TEXT, DanWeiGCName TEXT, DanWeiGCNO TEXT, DanWeiGuid TEXT, DanWeiName TEXT, DuoQueX TEXT, Fcf REAL, Gcnr TEXT, IS_Accord_TZ TEXT, js TEXT, Jsgz TEXT, LaborUnitPrice REAL, LaborUnitPrice_OK REAL, MachineUnitPrice REAL, MachineUnitPrice_OK REAL, MaterialUnitPrice REAL, MaterialUnitPrice_OK REAL, OperateDate TEXT, OperateUserName TEXT, OverheadUnitPrice REAL, OverheadUnitPrice_OK REAL, Parent_Qdbm TEXT DEFAULT '', Profit REAL, Profit_OK REAL, QingDanName TEXT, QingDanName_OK TEXT, QingDanNO TEXT, QingDanType INTEGER, Quantity REAL, Quantity_OK REAL, Remark TEXT, RiskUnitPrice REAL, Row_ID INTEGER, RowGuid TEXT, Unit TEXT, Unit_OK TEXT, Xh TEXT, XiangMuTZ TEXT, XiangMuTZ_OK TEXT, YearFlag TEXT, Zcf REAL, Zgj REAL, zgj_OK REAL, Zgr REAL, ZongHeTotalPrice REAL, ZongHeTotalPrice_OK REAL, ZongHeUnitPrice REAL, ZongHeUnitPrice_OK REAL);
 CREATE TABLE PingBiao_TB_ZanLieJEMX (BelongXiaQuCode TEXT, BiaoDuanGuid TEXT, Bz TEXT, DanWeiGCName TEXT, DanWeiGCNO TEXT, DanWeiGuid TEXT, DanWeiName TEXT, DuoQueX TEXT, Dw TEXT, Dw_OK TEXT, GCType TEXT, ISBiaoDi TEXT, ISValidCheckTZ TEXT, Mc TEXT, Mc_OK TEXT, OperateDate TEXT, OperateUserName TEXT, Row_ID INTEGER, RowGuid TEXT, Xh TEXT, YearFlag TEXT, ZdJe REAL, ZdJe_OK REAL);
 CREATE TABLE PingBiao_TB_ZhuanYeGCZGJMX (BelongXiaQuCode TEXT, BiaoDuanGuid TEXT, Bz TEXT, DanWeiGCName TEXT, DanWeiGCNO TEXT, DanWeiGuid TEXT, DanWeiName TEXT, DuoQueX TEXT, Gcnr TEXT, Gcnr_OK TEXT, GCType TEXT, ISBiaoDi TEXT, ISValidCheckTZ TEXT, Je REAL, Je_OK REAL, Mc TEXT, Mc_OK TEXT, OperateDate TEXT, OperateUserName TEXT, Row_ID INTEGER, RowGuid TEXT, Xh TEXT, YearFlag TEXT);
 CREATE TABLE PingBiao_TB_ZongChengBFWFMX (BiaoDuanGuid TEXT, DanWeiGCNo TEXT, DanWeiGuid TEXT, je_OK REAL);
@@ -37,7 +37,7 @@ CREATE TABLE PingBiao_ZB_MeasureItem (BelongXiaQuCode TEXT, BiaoDuanGuid TEXT, D
 CREATE TABLE PingBiao_ZB_MeasureItem_Main (BelongXiaQuCode TEXT, BiaoDuanGuid TEXT, DanWeiGCName TEXT, DanWeiGcNO TEXT, Fl REAL, GCType TEXT, Jsjc TEXT, Mc TEXT, OperateDate TEXT, OperateUserName TEXT, Row_ID INTEGER, RowGuid TEXT, Xh TEXT, Xmlb TEXT, YearFlag TEXT);
 CREATE TABLE PingBiao_ZB_OtherItem (BelongXiaQuCode TEXT, BiaoDuanGuid TEXT, DanWeiGCName TEXT, DANWEIGCNO TEXT, DanWeiGuid TEXT, DanWeiName TEXT, DW TEXT, GCType TEXT, OperateDate TEXT, OperateUserName TEXT, OrderNum TEXT, OtherItemName TEXT, OtherItemType TEXT, Remark TEXT, Row_ID INTEGER, RowGuid TEXT, TotalPrice REAL, YearFlag TEXT);
 CREATE TABLE PingBiao_ZB_QdCSData (BeiZhu TEXT, BelongXiaQuCode TEXT, BiaoDuanGuid TEXT, BookMarkName TEXT, CanShuData TEXT, CanShuName TEXT, CanShuNeedQB TEXT, CanShuNumber INTEGER, DanWeiGcName TEXT, DanWeiGcNo TEXT, OperateDate TEXT, OperateUserName TEXT, Row_ID INTEGER, RowGuid TEXT, YearFlag TEXT);
-CREATE TABLE PingBiao_ZB_QingDanItem (BelongXiaQuCode TEXT, BiaoDuanGuid TEXT, DanWeiGCName TEXT, DANWEIGCNO TEXT, OperateDate TEXT, OperateUserName TEXT, Parent_Qdbm TEXT, QingDanName TEXT, QingDanNO TEXT, QingDanType TEXT, Quantity REAL, Remark TEXT, Row_ID INTEGER, RowGuid TEXT, Unit TEXT, XiangMuTZ TEXT, YearFlag TEXT, Zgj REAL, ZongheTotalPrice REAL, ZongheUnitPrice REAL);
+CREATE TABLE PingBiao_ZB_QingDanItem (BelongXiaQuCode TEXT, BiaoDuanGuid TEXT, DanWeiGCName TEXT, DANWEIGCNO TEXT, OperateDate TEXT, OperateUserName TEXT, Parent_Qdbm TEXT DEFAULT '', QingDanName TEXT, QingDanNO TEXT, QingDanType TEXT, Quantity REAL, Remark TEXT, Row_ID INTEGER, RowGuid TEXT, Unit TEXT, XiangMuTZ TEXT, YearFlag TEXT, Zgj REAL, ZongheTotalPrice REAL, ZongheUnitPrice REAL);
 CREATE TABLE PingBiao_ZB_QingDanItem_BiaoTi (BiaoDuanGuid TEXT, Bz TEXT, DanWeiGCName TEXT, DanWeiGCNO TEXT, Mc TEXT, QingDanNo TEXT, Quantity REAL, Row_ID INTEGER, Unit TEXT, Xh TEXT, ZongheTotalPrice REAL, ZongheUnitPrice REAL);
 CREATE TABLE PingBiao_ZB_ZanLieJEMX (BelongXiaQuCode TEXT, BiaoDuanGuid TEXT, Bz TEXT, DanWeiGCName TEXT, DanWeiGCNO TEXT, Dw TEXT, GCType TEXT, Mc TEXT, OperateDate TEXT, OperateUserName TEXT, Row_ID INTEGER, RowGuid TEXT, Xh TEXT, YearFlag TEXT, ZdJe REAL);
 CREATE TABLE PingBiao_ZB_ZhuanYeGCZGJ (BelongXiaQuCode TEXT, BiaoDuanGuid TEXT, Bz TEXT, DanWeiGCName TEXT, DanWeiGCNO TEXT, Gcnr TEXT, GCType TEXT, Je REAL, Mc TEXT, OperateDate TEXT, OperateUserName TEXT, Row_ID INTEGER, RowGuid TEXT, Xh TEXT, YearFlag TEXT);
@@ -86,6 +86,11 @@ INSERT INTO Convert_TableHeader VALUES
 ('TB_QD',1,7,'综合单价',70,7,'2',1,1,'ZongHeUnitPrice,ZongHeUnitPrice_OK'),
 ('TB_QD',1,8,'合价',70,8,'2',1,1,'ZongHeTotalPrice,ZongHeTotalPrice_OK'),
 ('TB_QD',1,9,'暂估价',70,9,'2',1,1,'Zgj,zgj_OK'),
+('TB_QD',1,10,'人工费',70,10,'2',1,1,'LaborUnitPrice,LaborUnitPrice_OK'),
+('TB_QD',1,11,'材料费',70,11,'2',1,1,'MaterialUnitPrice,MaterialUnitPrice_OK'),
+('TB_QD',1,12,'机械费',70,12,'2',1,1,'MachineUnitPrice,MachineUnitPrice_OK'),
+('TB_QD',1,13,'管理费',70,13,'2',1,1,'OverheadUnitPrice,OverheadUnitPrice_OK'),
+('TB_QD',1,14,'利润',70,14,'2',1,1,'Profit,Profit_OK'),
 ('ZB_CS1',1,1,'序号',70,1,'0',1,1,'Xh'),
 ('ZB_CS1',1,2,'项目名称',120,2,'0',1,1,'Mc'),
 ('ZB_CS1',1,3,'计算基础',70,3,'0',1,1,'Jsjc'),
@@ -109,6 +114,11 @@ INSERT INTO Convert_TableHeader VALUES
 ('TB_CS2',1,6,'工程量',70,6,'2',1,1,'Quantity,Quantity_OK'),
 ('TB_CS2',1,7,'综合单价',70,7,'2',1,1,'ZongHeUnitPrice,ZongHeUnitPrice_OK'),
 ('TB_CS2',1,8,'合价',70,8,'2',1,1,'ZongHeTotalPrice,ZongHeTotalPrice_OK'),
+('TB_CS2',1,9,'人工费',70,9,'2',1,1,'LaborUnitPrice,LaborUnitPrice_OK'),
+('TB_CS2',1,10,'材料费',70,10,'2',1,1,'MaterialUnitPrice,MaterialUnitPrice_OK'),
+('TB_CS2',1,11,'机械费',70,11,'2',1,1,'MachineUnitPrice,MachineUnitPrice_OK'),
+('TB_CS2',1,12,'管理费',70,12,'2',1,1,'OverheadUnitPrice,OverheadUnitPrice_OK'),
+('TB_CS2',1,13,'利润',70,13,'2',1,1,'Profit,Profit_OK'),
 ('ZB_QT',1,1,'序号',70,1,'0',1,1,'OrderNum'),
 ('ZB_QT',1,2,'项目名称',120,2,'0',1,1,'OtherItemName'),
 ('ZB_QT',1,3,'金额',70,3,'2',1,1,'TotalPrice'),

@@ -52,6 +52,11 @@ namespace GarteRel
         /// </summary>
         public void QingBiao(bool IsReset)
         {
+            if (!IsReset)
+            {
+                //先清除上次的结果，标段只留一次清标的结果
+                QingBiao(true);
+            }
             QingBiaoFactory factory = QingBiaoDB.Instance.CreateFactory(ProjectType);
             string msg = "";
             foreach (KeyValuePair<string, Func<QingBiaoFactory, QingBiaoBase>> check in m_Checks)

@@ -14,8 +14,8 @@ INSERT INTO PingBiao_TB_QingDanItem(BiaoDuanGuid,DanWeiGuid,DanWeiName,DanWeiGCN
 INSERT INTO PingBiao_TB_FywjMx(BiaoDuanGuid,DanWeiGuid,DanWeiGCNo,fyxlb,Je_OK,zgj_OK) VALUES('B1','T1','U1','1',900,0),('B1','T1','U1','6',900,0);
 INSERT INTO PingBiao_TB_QdFb(BiaoDuanGuid,DanWeiGuid,DanWeiGCNO,lb,Xh,Mc,Je,Row_ID) VALUES('B1','T1','U1','1','1','第100章合计',950,1);
 -- 其他项目：招标 100，投标 90
-INSERT INTO PingBiao_ZB_OtherItem(BiaoDuanGuid,DanWeiGCNo,DanWeiGCName,OrderNum,OtherItemName,TotalPrice,Row_ID) VALUES('B1','U1','土建','1','暂列金额',100,1);
-INSERT INTO PingBiao_TB_OtherItem(BiaoDuanGuid,DanWeiGuid,DanWeiGCNo,DanWeiGCName,OrderNum,OtherItemName,TotalPrice,TotalPrice_OK,Row_ID) VALUES('B1','T1','U1','土建','1','暂列金额',90,90,1);
+INSERT INTO PingBiao_ZB_OtherItem(BiaoDuanGuid,DanWeiGCNo,DanWeiGCName,OrderNum,OtherItemName,OtherItemType,TotalPrice,Row_ID) VALUES('B1','U1','土建','1','暂列金额','1',100,1);
+INSERT INTO PingBiao_TB_OtherItem(BiaoDuanGuid,DanWeiGuid,DanWeiGCNo,DanWeiGCName,OrderNum,OtherItemName,OtherItemType,TotalPrice,TotalPrice_OK,Row_ID) VALUES('B1','T1','U1','土建','1','暂列金额','1',90,90,1);
 -- 规费：1000*3% = 30，投标 40
 INSERT INTO PingBiao_Eval_GuiFeiList(biaoduanguid,GuifeiId,GuifeiName,GuifeiType,GuifeiLb) VALUES(NULL,1,'社会保障费','1','GF1');
 INSERT INTO PingBiao_TB_FeiYongWJ(BiaoDuanGuid,DanWeiGuid,DanWeiGCNO,FeiYongXType,QuFeiJS,FeiLv,TotalPrice) VALUES('B1','T1','U1','GF1',1000,3,40);

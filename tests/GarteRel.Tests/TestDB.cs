@@ -1,4 +1,6 @@
 using System;
+using System.Data;
+using System.Data.Common;
 using System.IO;
 using GarteRel.Bizlogic;
 
@@ -23,6 +25,22 @@ namespace GarteRel.Tests
                 }
                 return QingBiaoDB.Instance;
             }
+        }
+
+        public static void Execute(string sql)
+        {
+            DbCommand cmd = Open().Connection.CreateCommand();
+            cmd.CommandText = sql;
+            cmd.ExecuteNonQuery();
+        }
+
+        public static DataTable Query(string sql)
+        {
+            DbCommand cmd = Open().Connection.CreateCommand();
+            cmd.CommandText = sql;
+            DataTable dt = new DataTable();
+            dt.Load(cmd.ExecuteReader());
+            return dt;
         }
     }
 }

@@ -50,10 +50,7 @@ namespace Alvorio.PingBiao.QingBiao.Eco
             {
                 lstZBs = new Alvorio.PingBiao.QingBiao.Entity.PingBiao_ZB_MeasureItem_Main(this).GetItems(BiaoDuanGuid);
             }
-            if (lstTBs == null)
-            {
-                lstTBs = new Alvorio.PingBiao.QingBiao.Entity.PingBiao_TB_Csxm1Mx(this).GetItems(BiaoDuanGuid, DanWeiGuid); ;
-            }
+            lstTBs = new Alvorio.PingBiao.QingBiao.Entity.PingBiao_TB_Csxm1Mx(this).GetItems(BiaoDuanGuid, DanWeiGuid); ;
             dtError_Csxm1Item = this.BeginInsert(tableName, fieldList);
             //循环检查
             base.CheckItem(BiaoDuanGuid, DanWeiGuid, DanWeiName);

@@ -42,10 +42,7 @@ namespace Alvorio.PingBiao.QingBiao.Eco
             {
                 lstZBs = new Alvorio.PingBiao.QingBiao.Entity.PingBiao_ZB_JiaGongCL(this).GetItems(BiaoDuanGuid);
             }
-            if (lstTBs == null)
-            {
-                lstTBs = new Alvorio.PingBiao.QingBiao.Entity.PingBiao_TB_FbrgyclMx(this).GetItems(BiaoDuanGuid, DanWeiGuid); ;
-            }
+            lstTBs = new Alvorio.PingBiao.QingBiao.Entity.PingBiao_TB_FbrgyclMx(this).GetItems(BiaoDuanGuid, DanWeiGuid); ;
             dtError_OtherItem = this.BeginInsert(tableName, fieldList);
             //循环检查
             base.CheckItem(BiaoDuanGuid, DanWeiGuid, DanWeiName);

@@ -40,10 +40,7 @@ namespace Alvorio.PingBiao.QingBiao.Eco
                 lstZBs = new PingBiao_ZB_JiRiGMX(this).GetItems(BiaoDuanGuid);
             }
 
-            if (lstTBs == null)
-            {
-                lstTBs = new PingBiao_TB_JiRiGMX(this).GetItems(BiaoDuanGuid, DanWeiGuid);
-            }
+            lstTBs = new PingBiao_TB_JiRiGMX(this).GetItems(BiaoDuanGuid, DanWeiGuid);
 
             dtError_OtherItem = this.BeginInsert(tableName, fieldList);
             base.CheckItem(BiaoDuanGuid, DanWeiGuid, DanWeiName);

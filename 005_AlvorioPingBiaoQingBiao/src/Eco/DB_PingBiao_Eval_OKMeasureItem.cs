@@ -67,10 +67,7 @@ namespace Alvorio.PingBiao.QingBiao.Eco
                 lstZBs = new PingBiao_ZB_MeasureItem(this).GetItems(BiaoDuanGuid);
             }
 
-            if (lstTBs == null)
-            {
-                lstTBs = new PingBiao_TB_MeasureItem(this).GetItems(BiaoDuanGuid, DanWeiGuid);
-            }
+            lstTBs = new PingBiao_TB_MeasureItem(this).GetItems(BiaoDuanGuid, DanWeiGuid);
 
             dtError_Csxm2Item = this.BeginInsert(tableName, fieldList);
 

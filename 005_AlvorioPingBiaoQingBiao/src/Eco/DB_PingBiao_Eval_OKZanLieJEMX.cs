@@ -61,11 +61,7 @@ namespace Alvorio.PingBiao.QingBiao.Eco
                 lstZBs = ZanLieJEMX.GetItems(BiaoDuanGuid);
             }
             //投标暂列金额明细//
-            if (lstTBs == null)
-            {
-                Alvorio.PingBiao.QingBiao.Entity.PingBiao_TB_ZanLieJEMX ZanLieJEMX = new Alvorio.PingBiao.QingBiao.Entity.PingBiao_TB_ZanLieJEMX(this);
-                lstTBs = ZanLieJEMX.GetItems(BiaoDuanGuid, DanWeiGuid);
-            }
+            lstTBs = new Alvorio.PingBiao.QingBiao.Entity.PingBiao_TB_ZanLieJEMX(this).GetItems(BiaoDuanGuid, DanWeiGuid);
             if (dicZBZanLieJEMXDv == null)
             {
                 dicZBZanLieJEMXDv = new Dictionary<string, Dictionary<string, bool>>();

@@ -56,10 +56,7 @@ namespace Alvorio.PingBiao.QingBiao.Eco
             {
                 lstZBs = new PingBiao_ZB_ZhuanYeGCZGJ(this).GetItems(BiaoDuanGuid);
             }
-            if (lstTBs == null)
-            {
-                lstTBs = new PingBiao_TB_ZhuanYeGCZGJMX(this).GetItems(BiaoDuanGuid, DanWeiGuid);
-            }
+            lstTBs = new PingBiao_TB_ZhuanYeGCZGJMX(this).GetItems(BiaoDuanGuid, DanWeiGuid);
 
             if (dicZBZhuanYeGCZGJMXDv == null)
             {

@@ -78,10 +78,7 @@ namespace Alvorio.PingBiao.QingBiao.Eco
             {
                 this.lstZBs = new PingBiao_ZB_QingDanItem(this).GetItems(BiaoDuanGuid);
             }
-            if (this.lstTBs == null)
-            {
-                this.lstTBs = new PingBiao_TB_QingDanItem(this).GetItems(BiaoDuanGuid, DanWeiGuid);
-            }
+            this.lstTBs = new PingBiao_TB_QingDanItem(this).GetItems(BiaoDuanGuid, DanWeiGuid);
 
             if (QingBiaoCfg.QingDanBTValidCheck)
             {

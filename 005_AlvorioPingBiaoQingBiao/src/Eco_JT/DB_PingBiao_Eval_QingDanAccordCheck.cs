@@ -75,12 +75,14 @@ namespace Alvorio.PingBiao.QingBiao.Eco_JT
                 }
             }
 
-            for (int i = 0; i < dvTB.Count; i++)
+            //本级的投标清单（漏项检查与下级的递归都会改动 dvTB 的筛选）
+            DataRow[] drTB = dvTB.Table.Select("Parent_Qdbm='" + EscapeSql(ParentQingDanNo) + "'");
+            for (int i = 0; i < drTB.Length; i++)
             {
-                string tmpqingdanno = dvTB[i]["QingDanNO"].ToString();
-                string tmpqingdanmc = dvTB[i]["QingDanName"].ToString();
-                string tmpqingdandw = dvTB[i]["Unit"].ToString();
-                string tmpqingdansl = ComFunction.GetQuantity(dvTB[i]["Quantity"].ToString());
+                string tmpqingdanno = drTB[i]["QingDanNO"].ToString();
+                string tmpqingdanmc = drTB[i]["QingDanName"].ToString();
+                string tmpqingdandw = drTB[i]["Unit"].ToString();
+                string tmpqingdansl = ComFunction.GetQuantity(drTB[i]["Quantity"].ToString());
                 string strError = "";
                 string erroNeirong = "";
                 string ZhengquNeirong = "";
@@ -93,7 +95,7 @@ namespace Alvorio.PingBiao.QingBiao.Eco_JT
                     //多清单检查
                     if (QingBiaoCfg.DuoQingDan)
                     {
-                        InsertError_QingDanItem(ref dtNew, BiaoDuanGuid, dvTB[i]["DanWeiGCNO"].ToString(), dvTB[i]["DanWeiGCName"].ToString(), DanWeiGuid, DanWeiName, tmpqingdanno, tmpqingdanmc, tmpqingdanmc,
+                        InsertError_QingDanItem(ref dtNew, BiaoDuanGuid, drTB[i]["DanWeiGCNO"].ToString(), drTB[i]["DanWeiGCName"].ToString(), DanWeiGuid, DanWeiName, tmpqingdanno, tmpqingdanmc, tmpqingdanmc,
                             "",
                             ComFunction.GetErrorType("901").Split(new char[] { '~' })[1], ComFunction.GetErrorType("901").Split(new char[] { '~' })[0]);
                     }
@@ -124,7 +126,7 @@ namespace Alvorio.PingBiao.QingBiao.Eco_JT
                         InsertError_QingDanItem(ref dtNew, BiaoDuanGuid, DanWeiGCNo, DanWeiGCName, DanWeiGuid, DanWeiName, tmpqingdanno, tmpqingdanmc, erroNeirong, ZhengquNeirong,
                             ComFunction.GetErrorType(strError).Split(new char[] { '~' })[1], ComFunction.GetErrorType(strError).Split(new char[] { '~' })[0]);
                     }
-                    StartCheck(dvZB, dvTB, BiaoDuanGuid, DanWeiGuid, DanWeiName, DanWeiGCNo, DanWeiGCName, dvTB[i]["QingDanNo"].ToString());
+                    StartCheck(dvZB, dvTB, BiaoDuanGuid, DanWeiGuid, DanWeiName, DanWeiGCNo, DanWeiGCName, drTB[i]["QingDanNo"].ToString());
                 }
                 #endregion
             }
