@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using GalneNix;
 using GalneNix.Bizlogic;
+using GalneNix.DataReExcel;
 using GarteRel.Bizlogic;
 
 namespace GarteRel
@@ -26,6 +27,7 @@ namespace GarteRel
         public ExcelImport CreateImport()
         {
             ConvertContext.Instance.DanWeiGuid = cboDanWei.SelectedValue.ToString();
+            ConvertContext.Instance.DanWeiName = cboDanWei.Text;
             ExcelImport import = new ExcelImport();
             import.TableGuid = cboTable.SelectedValue.ToString();
             import.ExcelPath = txtExcel.Text;
@@ -64,6 +66,8 @@ namespace GarteRel
             {
                 using (ExcelImport import = CreateImport())
                 {
+                    //先读一次 Excel：读不了（如文件不存在）时在这里报错，导入窗口的 Load 中出错会使各窗口消失
+                    new ReadExcel().GetAllSheets(import.ExcelPath);
                     import.ImportExcel(false);
                     lblInfo.Text = import.ImportInfo;
                 }

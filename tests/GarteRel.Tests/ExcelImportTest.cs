@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using System.Data.Common;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -17,19 +16,18 @@ namespace GarteRel.Tests
     /// </summary>
     public class ExcelImportTest : IDisposable
     {
-        private readonly QingBiaoDB m_DB = TestDB.Open();
         private readonly Timer m_CloseMessageBox = new Timer();
         private readonly bool m_AddDanWei;
 
         public ExcelImportTest()
         {
-            //清标只认一个投标单位（Eco 的检查缓存第一个单位的数据）：没有 T1 时才加上，测试结束时删掉
-            m_AddDanWei = Query("select * from PingBiao_KaibiaoTouBiao where DanWeiGuid='T1'").Rows.Count == 0;
+            //投标单位 T1：没有时才加上，测试结束时删掉
+            m_AddDanWei = TestDB.Query("select * from PingBiao_KaibiaoTouBiao where DanWeiGuid='T1'").Rows.Count == 0;
             if (m_AddDanWei)
             {
-                Execute("insert into PingBiao_KaibiaoTouBiao(BiaoDuanGuid,DanWeiGuid,DanWeiName,IsCanYuPb,Row_ID) values('B1','T1','投标单位一','1',1)");
+                TestDB.Execute("insert into PingBiao_KaibiaoTouBiao(BiaoDuanGuid,DanWeiGuid,DanWeiName,IsCanYuPb,Row_ID) values('B1','T1','投标单位一','1',1)");
             }
-            Execute("insert into PingBiao_ZB_DanWeiGC(BiaoDuanGuid,DanWeiGuid,GCType,DanWeiGCNo,DanWeiGCName) values('B1','ZB001','2','U2','安装'),('B1','T1','2','U2','安装')");
+            TestDB.Execute("insert into PingBiao_ZB_DanWeiGC(BiaoDuanGuid,DanWeiGuid,GCType,DanWeiGCNo,DanWeiGCName) values('B1','ZB001','2','U2','安装'),('B1','T1','2','U2','安装')");
             //CheckData 对无效编码弹出的提示框：自动关闭
             m_CloseMessageBox.Interval = 200;
             m_CloseMessageBox.Tick += (sender, e) =>
@@ -45,31 +43,15 @@ namespace GarteRel.Tests
         public void Dispose()
         {
             m_CloseMessageBox.Stop();
-            Execute("delete from PingBiao_ZB_DanWeiGC where DanWeiGCNo='U2'");
+            TestDB.Execute("delete from PingBiao_ZB_DanWeiGC where DanWeiGCNo='U2'");
             if (m_AddDanWei)
             {
-                Execute("delete from PingBiao_KaibiaoTouBiao where DanWeiGuid='T1'");
+                TestDB.Execute("delete from PingBiao_KaibiaoTouBiao where DanWeiGuid='T1'");
             }
-            foreach (string table in new[] { "PingBiao_ZB_QingDanItem", "PingBiao_TB_QingDanItem", "PingBiao_TB_OtherItem", "PingBiao_TB_FywjMx", "PingBiao_TB_JiRiGMX", "PingBiao_TB_ZanLieJEMX", "PingBiao_Eval_QingDanAccordCheck" })
+            foreach (string table in new[] { "PingBiao_ZB_QingDanItem", "PingBiao_TB_QingDanItem", "PingBiao_TB_OtherItem", "PingBiao_TB_MeasureItem", "PingBiao_TB_FywjMx", "PingBiao_TB_JiRiGMX", "PingBiao_TB_ZanLieJEMX", "PingBiao_Eval_QingDanAccordCheck" })
             {
-                Execute("delete from " + table + " where DanWeiGCNo='U2'");
+                TestDB.Execute("delete from " + table + " where DanWeiGCNo='U2'");
             }
-        }
-
-        private void Execute(string sql)
-        {
-            DbCommand cmd = m_DB.Connection.CreateCommand();
-            cmd.CommandText = sql;
-            cmd.ExecuteNonQuery();
-        }
-
-        private DataTable Query(string sql)
-        {
-            DbCommand cmd = m_DB.Connection.CreateCommand();
-            cmd.CommandText = sql;
-            DataTable dt = new DataTable();
-            dt.Load(cmd.ExecuteReader());
-            return dt;
         }
 
         /// <summary>
@@ -140,7 +122,7 @@ namespace GarteRel.Tests
                     }
                 }
             }
-            DataTable dt = Query("select * from PingBiao_TB_QingDanItem where DanWeiGCNo='U2' and DanWeiGuid='T1' order by Xh");
+            DataTable dt = TestDB.Query("select * from PingBiao_TB_QingDanItem where DanWeiGCNo='U2' and DanWeiGuid='T1' order by Xh");
             Assert.Equal(2, dt.Rows.Count);
             Assert.Equal("030101001001", dt.Rows[0]["QingDanNO"]);
             Assert.Equal(90.0, Convert.ToDouble(dt.Rows[0]["Quantity_OK"]));
@@ -168,6 +150,82 @@ namespace GarteRel.Tests
             }
         }
 
+        [Fact]
+        public void 综合单价与五项费用之和不符的清单和措施项目()
+        {
+            string[] qd = QDHeader.Concat(new[] { "人工费", "材料费", "机械费", "管理费", "利润" }).ToArray();
+            using (FrmExcelImport frm = Form("TB_QD", "T1", Excel("分部分项工程量清单计价表", qd,
+                new[] { "1", "030101001001", "电缆敷设", "YJV", "m", "90", "10", "900", "0", "2", "3", "2", "2", "1" },
+                new[] { "2", "030101001002", "配电箱", "XL", "台", "2", "500", "1000", "0", "100", "200", "100", "50", "40" })))
+            {
+                frm.AutoImport();
+            }
+            string[] cs = ConvertContext.Instance.GetTableHeaderInfo("TB_CS2").Cast<DataRowView>().Select(r => r["CellName"].ToString()).ToArray();
+            using (FrmExcelImport frm = Form("TB_CS2", "T1", Excel("措施项目清单计价表二", cs,
+                new[] { "1", "041101001001", "脚手架", "", "项", "1", "100", "100", "20", "40", "20", "10", "10" },
+                new[] { "2", "041102001001", "模板", "", "项", "1", "200", "200", "20", "40", "20", "10", "10" })))
+            {
+                frm.AutoImport();
+            }
+            using (FrmQingBiao frm = new FrmQingBiao())
+            {
+                frm.QingBiao(false);
+                Assert.Equal(new[] { "8 030101001002", "9 模板" }, TestDB.Query("select ErrorType,ErrorDW from PingBiao_Eval_MathErrors where DanWeiGCNo='U2' and ErrorType in ('8','9') order by ErrorType")
+                    .Rows.Cast<DataRow>().Select(r => r[0] + " " + r[1]).ToArray());
+                frm.QingBiao(true);
+            }
+        }
+
+        [Fact]
+        public void 工程类型2导入与招标相同的清单不报多清单()
+        {
+            string[] row = { "1", "030101001001", "电缆敷设", "YJV", "m", "100", "10", "1000", "0" };
+            using (FrmExcelImport frm = Form("ZB_QD", "ZB001", Excel("分部分项工程量清单", QDHeader, row)))
+            {
+                frm.AutoImport();
+            }
+            using (FrmExcelImport frm = Form("TB_QD", "T1", Excel("分部分项工程量清单计价表", QDHeader, row)))
+            {
+                frm.AutoImport();
+            }
+            using (FrmQingBiao frm = new FrmQingBiao())
+            {
+                frm.ProjectType = "2";
+                frm.QingBiao(false);
+                Assert.Empty(frm.Result.Table.Select("DanWeiGCNo='U2'"));
+                frm.QingBiao(true);
+            }
+        }
+
+        [Fact]
+        public void 导入时文件不存在报出错误并留在窗口()
+        {
+            using (FrmExcelImport frm = Form("TB_QD", "T1", ""))
+            {
+                ((Button)frm.Controls["btnImport"]).PerformClick();
+                Application.DoEvents();
+                Assert.StartsWith("导入出错：", frm.Controls["lblInfo"].Text);
+                Assert.True(frm.Visible);
+            }
+        }
+
+        [Fact]
+        public void 投标单位的清单记下单位名称()
+        {
+            using (FrmExcelImport frm = Form("TB_QD", "T1", Excel("分部分项工程量清单计价表", QDHeader,
+                new[] { "1", "030101001001", "电缆敷设", "YJV", "m", "90", "10", "900", "0" },
+                new[] { "2", "030101001001", "电缆敷设", "YJV", "m", "90", "10", "900", "0" })))
+            {
+                frm.AutoImport();
+            }
+            using (FrmQingBiao frm = new FrmQingBiao())
+            {
+                frm.QingBiao(false);
+                Assert.Equal("投标单位一", frm.Result.Table.Select("DanWeiGCNo='U2' and ErrorType='18'").Single()["DanWeiName"]);
+                frm.QingBiao(true);
+            }
+        }
+
         [Theory]
         [InlineData("TB_QT", "PingBiao_TB_OtherItem", "OtherItemType", "项目名称", "暂列金额|1,专业工程暂估价|2.2,计日工|3,投标人自报|")]
         [InlineData("TB_FY", "PingBiao_TB_FywjMx", "fyxlb", "汇总内容", "分部分项工程|1,措施项目|2,规费|4,合计|6")]
@@ -183,7 +241,7 @@ namespace GarteRel.Tests
                 frm.AutoImport();
             }
             string[] expected = cases.Split(',').Select(c => c.Split('|')[1]).Where(v => v != "").ToArray();
-            string[] actual = Query("select " + field + " from " + table + " where DanWeiGCNo='U2' and DanWeiGuid='T1' order by rowid").Rows.Cast<DataRow>().Select(r => r[0].ToString()).ToArray();
+            string[] actual = TestDB.Query("select " + field + " from " + table + " where DanWeiGCNo='U2' and DanWeiGuid='T1' order by rowid").Rows.Cast<DataRow>().Select(r => r[0].ToString()).ToArray();
             Assert.Equal(expected, actual);
         }
 
@@ -194,7 +252,7 @@ namespace GarteRel.Tests
             {
                 Assert.Equal("成功导入1条数据！", frm.AutoImport());
             }
-            DataTable dt = Query("select PDFContent from Convert_PDFFile where TableGuid='TB_SM' and DanWeiGCNo='U2'");
+            DataTable dt = TestDB.Query("select PDFContent from Convert_PDFFile where TableGuid='TB_SM' and DanWeiGCNo='U2'");
             Assert.StartsWith("%PDF", System.Text.Encoding.ASCII.GetString((byte[])dt.Rows[0][0], 0, 4));
         }
     }

@@ -30,6 +30,8 @@ namespace GalneNix.Bizlogic
 
         private string m_DanWeiGuid = "ZB001";
 
+        private string m_DanWeiName = "";
+
         /// <summary>
         /// 地区代号
         /// </summary>
@@ -53,6 +55,15 @@ namespace GalneNix.Bizlogic
         {
             get { return m_DanWeiGuid; }
             set { m_DanWeiGuid = value; }
+        }
+
+        /// <summary>
+        /// 当前单位的名称
+        /// </summary>
+        public string DanWeiName
+        {
+            get { return m_DanWeiName; }
+            set { m_DanWeiName = value; }
         }
 
         private DataView ExecuteDataView(string sql, string TableGuid)
@@ -149,6 +160,7 @@ namespace GalneNix.Bizlogic
                     AddValue(cmd, columns, "RowGuid", Guid.NewGuid().ToString());
                     AddValue(cmd, columns, "BiaoDuanGuid", BiaoDuanGuid);
                     AddValue(cmd, columns, "DanWeiGuid", DanWeiGuid);
+                    AddValue(cmd, columns, "DanWeiName", DanWeiName);
                     AddValue(cmd, columns, "DanWeiGCNo", DanWeiGCNo);
                     AddValue(cmd, columns, "DanWeiGCName", DanWeiGCName);
                     AddValue(cmd, columns, "Row_ID", count + 1);
