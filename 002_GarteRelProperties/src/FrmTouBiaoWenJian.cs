@@ -76,7 +76,9 @@ namespace GarteRel
         {
             try
             {
-                txtInfo.Text = m_TBFileInfo.SepEconFile(m_FilePath).OuterXml;
+                //打开的是压缩包时，InitTBInfo 已把其中的 TB.xml 解到临时目录
+                string TBXml = Path.Combine(m_TBFileInfo.TmpPath, "TB.xml");
+                txtInfo.Text = m_TBFileInfo.SepEconFile(File.Exists(TBXml) ? TBXml : m_FilePath).OuterXml;
             }
             catch (Exception ex)
             {

@@ -56,6 +56,20 @@ namespace GarteRel.Tests
             }
         }
 
+        [Fact]
+        public void 查看评分点按设计的高度显示明细与按钮()
+        {
+            using (FrmPingFenDian frm = Open(Point("1", "0")))
+            using (ViewPFDInfo view = frm.CreateView(0))
+            {
+                view.Show();
+                Application.DoEvents();
+                //明细表格与其下的按钮都在窗体之内
+                Assert.True(view.ClientSize.Height > Button(view, "btnNextNum").Bottom);
+                Assert.True(Button(view, "btnNextNum").Top > view.Controls.Find("dgViewPFD", true)[0].Bottom);
+            }
+        }
+
         [Theory]
         [InlineData("0", "总分=10")]
         [InlineData("1", "打分方式=符合性打分(必须通过)")]

@@ -74,6 +74,9 @@ namespace GarteRel.Tests
             {
                 frm.OpenTBFile(Write("TB.zip", Zip("TB.xml", TBXml())));
                 AssertShown(frm);
+                string xml = frm.SepEconFile();
+                Assert.StartsWith("<XiangMuInfo", xml);
+                Assert.DoesNotContain("BiaoShu", xml);
             }
         }
 

@@ -500,6 +500,11 @@ namespace LorroLin.ViewZBFile
 
         private void flpDFStyle_SizeChanged(object sender, EventArgs e)
         {
+            //面板中没有打分方式时保持窗体设计的大小
+            if (this.flpDFStyle.Controls.Count == 0)
+            {
+                return;
+            }
             int formHeight = this.flpDFStyle.Top + this.flpDFStyle.Height + 80;
             this.Height = formHeight;
             this.btnUpNum.Top = formHeight - 60;
