@@ -16,7 +16,8 @@ namespace GarteRel.Tests
     /// </summary>
     public class ExcelImportTest : IDisposable
     {
-        private readonly Timer m_CloseMessageBox = new Timer();
+        //CheckData 对无效编码弹出的提示框：自动关闭
+        private readonly MessageBoxCloser m_CloseMessageBox = new MessageBoxCloser();
         private readonly bool m_AddDanWei;
 
         public ExcelImportTest()
@@ -28,21 +29,11 @@ namespace GarteRel.Tests
                 TestDB.Execute("insert into PingBiao_KaibiaoTouBiao(BiaoDuanGuid,DanWeiGuid,DanWeiName,IsCanYuPb,Row_ID) values('B1','T1','投标单位一','1',1)");
             }
             TestDB.Execute("insert into PingBiao_ZB_DanWeiGC(BiaoDuanGuid,DanWeiGuid,GCType,DanWeiGCNo,DanWeiGCName) values('B1','ZB001','2','U2','安装'),('B1','T1','2','U2','安装')");
-            //CheckData 对无效编码弹出的提示框：自动关闭
-            m_CloseMessageBox.Interval = 200;
-            m_CloseMessageBox.Tick += (sender, e) =>
-            {
-                foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name.Contains("MessageBox")).ToArray())
-                {
-                    form.Close();
-                }
-            };
-            m_CloseMessageBox.Start();
         }
 
         public void Dispose()
         {
-            m_CloseMessageBox.Stop();
+            m_CloseMessageBox.Dispose();
             TestDB.Execute("delete from PingBiao_ZB_DanWeiGC where DanWeiGCNo='U2'");
             if (m_AddDanWei)
             {

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Security.Cryptography.X509Certificates;
+using System.Windows.Forms;
 using DetectionTool.Bizlogic;
 using Microsoft.Win32;
 using Xunit;
@@ -9,6 +10,12 @@ namespace GarteRel.Tests
 {
     public class HuanJingJianCeTest
     {
+        static HuanJingJianCeTest()
+        {
+            //当前用户的证书库放在临时的用户配置目录中（Mono 的 .mono/certs）
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Path.GetTempPath(), "GarteRelConfig" + Guid.NewGuid().ToString("N")));
+        }
+
         private static string Key
         {
             get { return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "CAKey.pfx"); }
@@ -96,6 +103,25 @@ namespace GarteRel.Tests
                 my.Close();
                 root.Close();
             }
+        }
+
+        [Fact]
+        public void 清除证书后重新检测没有证书有效期()
+        {
+            X509Store my = new X509Store(StoreName.My, StoreLocation.CurrentUser);
+            my.Open(OpenFlags.ReadWrite);
+            my.Add(new X509Certificate2(Key, ""));
+            my.Close();
+            using (MessageBoxCloser closer = new MessageBoxCloser())
+            using (FrmHuanJingJianCe frm = new FrmHuanJingJianCe())
+            {
+                frm.Show();
+                Assert.NotEqual("", frm.GetResult("证书有效期"));
+                ((Button)frm.Controls["btnDelCert"]).PerformClick();
+                ((Button)frm.Controls["btnJianCe"]).PerformClick();
+                Assert.Equal("", frm.GetResult("证书有效期"));
+            }
+            Assert.Empty(Directory.GetFiles(Path.Combine(Environment.GetEnvironmentVariable("XDG_CONFIG_HOME"), ".mono", "certs", "My")));
         }
 
         [Fact]
