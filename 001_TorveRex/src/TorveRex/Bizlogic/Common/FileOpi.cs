@@ -97,7 +97,7 @@ namespace TorveRex.Bizlogic.Common
             FileInfo fi = new FileInfo(sourceFileName);
             if (fi.Length <= 200 * 1024 * 1024)
             {
-                File.Copy(sourceFileName, destFileName, true);
+                File.Copy(sourceFileName, destFileName, overwrite);
                 return true;
             }
             if (overwrite)
