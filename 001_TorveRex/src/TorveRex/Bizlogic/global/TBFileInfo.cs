@@ -99,7 +99,8 @@ namespace TorveRex.Bizlogic.global
              this.TmpPath = TmpPath;
             if (string.IsNullOrEmpty(this.TmpPath))
             {
-                this.TmpPath = Application.StartupPath + @"\FileTemp";
+                this.TmpPath = Path.Combine(Application.StartupPath + @"\FileTemp", Guid.NewGuid().ToString());
+                Directory.CreateDirectory(this.TmpPath);
             
             }
         }
