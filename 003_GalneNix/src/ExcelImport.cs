@@ -294,7 +294,7 @@ namespace GalneNix
                     data.Columns.Add("FF");
                     CheckData(data);
                 }
-                else
+                else if (comboBox1.SelectedItem != null)
                 {
                     
                     System.Data.DataTable excelData = readExcle.ReadExcelFromFile(ExcelPath, comboBox1.SelectedItem.ToString());

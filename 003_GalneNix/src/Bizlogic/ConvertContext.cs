@@ -147,7 +147,7 @@ namespace GalneNix.Bizlogic
             {
                 conn.Open();
                 DbTransaction tran = conn.BeginTransaction();
-                foreach (DataRow row in data.Rows)
+                foreach (DataRow row in (data ?? new DataTable()).Rows)
                 {
                     string FF = row["FF"].ToString();
                     if (FF == "-1")
