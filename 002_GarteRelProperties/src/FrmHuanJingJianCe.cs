@@ -99,8 +99,15 @@ namespace GarteRel
 
         private void btnDelCert_Click(object sender, EventArgs e)
         {
-            DealCertificates.delCertificates();
-            MessageBox.Show("清除IE证书完成");
+            try
+            {
+                DealCertificates.delCertificates();
+                MessageBox.Show("清除IE证书完成");
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+            }
         }
 
         #region Windows 窗体设计器生成的代码

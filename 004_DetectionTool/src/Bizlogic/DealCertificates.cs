@@ -28,7 +28,10 @@ namespace DetectionTool.Bizlogic
         {
             try
             {
-                deleteReg();
+                if (!deleteReg())
+                {
+                    throw new Exception("deleteReg 未能删除证书");
+                }
             }
             catch (Exception e)
             {
