@@ -170,7 +170,7 @@ namespace DetectionTool.Bizlogic
             string OfficeVersion = GetOfficeVersion();
             if (string.IsNullOrEmpty(OfficeVersion)) return "";
             else if (OfficeVersion == "Office10" ||
-                       OfficeVersion == "Office07" || OfficeVersion == "Office13")
+                       OfficeVersion == "Office07" || OfficeVersion == "Office13" || OfficeVersion == "Office16")
                 return "*.doc;*.docx;*.xls;*.xlsx;*.mpp;";
             else if (OfficeVersion == "Office03")
                 return "*.doc;*.xls;*.mpp;";
@@ -232,7 +232,7 @@ namespace DetectionTool.Bizlogic
                 }
             }
 
-            return true;
+            return false;
         }
 
         public static bool IsRegedAccdb()
@@ -288,7 +288,8 @@ namespace DetectionTool.Bizlogic
             if (RegValue != null)
             {
                 if (string.IsNullOrEmpty(RegValue.GetValue("").ToString())) return false;
-                if (new Version(Sys.GetFileVersion(RegValue.GetValue("").ToString())) < new Version("14.0.6106.5005")) return false;
+                string fileVersion = Sys.GetFileVersion(RegValue.GetValue("").ToString());
+                if (string.IsNullOrEmpty(fileVersion) || new Version(fileVersion) < new Version("14.0.6106.5005")) return false;
                 return true;
             }
             else
