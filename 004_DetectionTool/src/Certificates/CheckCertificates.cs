@@ -24,7 +24,7 @@ namespace DetectionTool.Certificates
 
                     string CA_Province = ConfigurationManager.AppSettings["地区"];
 
-                    string className = "DetectionTool.CheckCertificates." + CA_Province;
+                    string className = "DetectionTool.Certificates." + CA_Province;
 
                     Type t = asm.GetType(className);
 
