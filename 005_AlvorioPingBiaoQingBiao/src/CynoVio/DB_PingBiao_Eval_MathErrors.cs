@@ -318,7 +318,7 @@ namespace Alvorio.PingBiao.QingBiao.CynoVio
             if (this.QingBiaoCfgTL.JscwJRGXMHJ)
             {
                 StringBuilder sb = new StringBuilder();
-                sb.Append(@"select zhdj_OK as zhdj,zdsl_OK as zdsl,(zhdj_OK*zdsl_OK) as UnitPriceMultQuantity,zhhj,mc,xh,dw from PingBiao_TB_JiRiGMX 
+                sb.Append(@"select zhdj_OK as zhdj,zdsl_OK as zdsl,(zhdj_OK*zdsl_OK) as UnitPriceMultQuantity,zhhj_OK as zhhj,mc,xh,dw from PingBiao_TB_JiRiGMX 
                          where BiaoDuanGuid='" + SqlValue(BiaoDuanGuid) + "'and DanWeiGuid='" + SqlValue(DanWeiGuid) + @"' and DanWeiGCNo='" + SqlValue(DanWeiGCNo) + "'");
                 dv = ExecuteDataView(sb.ToString());
                 for (int i = 0; i < dv.Count; i++)
@@ -414,8 +414,8 @@ namespace Alvorio.PingBiao.QingBiao.CynoVio
             {
                 StringBuilder sb = new StringBuilder();
                 sb.Append(@" select (LaborUnitPrice_OK+MaterialUnitPrice_OK+MachineUnitPrice_OK+OverheadUnitPrice_OK+Profit_OK) as SumPrice,
-                                    ZongHeUnitPrice,DanWeiGCNo,DanWeiGCName,MeasureItemName,Unit,LaborUnitPrice,MaterialUnitPrice,
-                                    MachineUnitPrice,OverheadUnitPrice,Quantity,Profit from PingBiao_TB_MeasureItem                
+                                    ZongHeUnitPrice_OK as ZongHeUnitPrice,DanWeiGCNo,DanWeiGCName,MeasureItemName,Unit,LaborUnitPrice_OK as LaborUnitPrice,MaterialUnitPrice_OK as MaterialUnitPrice,
+                                    MachineUnitPrice_OK as MachineUnitPrice,OverheadUnitPrice_OK as OverheadUnitPrice,Quantity_OK as Quantity,Profit_OK as Profit from PingBiao_TB_MeasureItem                
                         where BiaoDuanGuid='" + SqlValue(BiaoDuanGuid) + "' and DanWeiGuid='" + SqlValue(DanWeiGuid) + @"' and DanWeiGCNo='" + SqlValue(DanWeiGCNo) + "'");
                 dv = ExecuteDataView(sb.ToString());
                 for (int i = 0; i < dv.Count; i++)
@@ -456,7 +456,7 @@ namespace Alvorio.PingBiao.QingBiao.CynoVio
 
                 price = ToDecimal(ExecuteToString(@" select sum(Je_OK) as sumPrice from PingBiao_TB_FywjMx  where BiaoDuanGuid='" + SqlValue(BiaoDuanGuid) + @"' and DanWeiGuid='" + SqlValue(DanWeiGuid) + @"'" + JscwGCZZJConfig), 0);
                
-                TotalPrice = ToDecimal(ExecuteToString(@" select TouBiaoTotal as TotalPrice from PingBiao_TouBiao_DetailBaoJia  where BiaoDuanGuid='" + SqlValue(BiaoDuanGuid) + @"' and DanWeiGuid='" + SqlValue(DanWeiGuid) + @"' and OrderNum <> 0"), 0);
+                TotalPrice = ToDecimal(ExecuteToString(@" select TouBiaoTotal as TotalPrice from PingBiao_TouBiao_DetailBaoJia  where BiaoDuanGuid='" + SqlValue(BiaoDuanGuid) + @"' and DanWeiGuid='" + SqlValue(DanWeiGuid) + @"' and OrderNum = 0"), 0);
                 if (IsPriceError(price, TotalPrice) && MethErrorItem.Select("DanWeiGuid='" + SqlValue(DanWeiGuid) + "' and ErrorType=10").Length == 0)
                 {
                     InsertError_MathError(ref MethErrorItem, BiaoDuanGuid, DanWeiGuid, DanWeiName, "单项工程", "", "单位工程总价之和=工程总造价", "单项工程总价", "单项工程费汇总表", TotalPrice, price, "1", "10", price - TotalPrice, "", "", 0, 0, 0, 0, 0, 0, 0);

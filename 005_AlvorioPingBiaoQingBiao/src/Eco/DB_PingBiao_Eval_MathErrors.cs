@@ -286,7 +286,7 @@ namespace Alvorio.PingBiao.QingBiao.Eco
             if (QingBiaoCfg.JscwJRGXMHJ)
             {
                 StringBuilder builder12 = new StringBuilder();
-                builder12.Append("select DanWeiGCName, DanWeiGCNo,zhdj_OK as zhdj,zdsl_OK as zdsl,(zhdj_OK*zdsl_OK) as UnitPriceMultQuantity,zhhj,mc,xh,dw from PingBiao_TB_JiRiGMX \r\n                         where BiaoDuanGuid='" + EscapeSql(BiaoDuanGuid) + "'and DanWeiGuid='" + EscapeSql(DanWeiGuid) + "' ");
+                builder12.Append("select DanWeiGCName, DanWeiGCNo,zhdj_OK as zhdj,zdsl_OK as zdsl,(zhdj_OK*zdsl_OK) as UnitPriceMultQuantity,zhhj_OK as zhhj,mc,xh,dw from PingBiao_TB_JiRiGMX \r\n                         where BiaoDuanGuid='" + EscapeSql(BiaoDuanGuid) + "'and DanWeiGuid='" + EscapeSql(DanWeiGuid) + "' ");
                 dv = this.ExecuteDataView(builder12.ToString());
                 for (int m = 0; m < dv.Count; m++)
                 {

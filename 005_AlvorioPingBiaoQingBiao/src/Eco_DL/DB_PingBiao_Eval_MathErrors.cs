@@ -494,7 +494,7 @@ namespace Alvorio.PingBiao.QingBiao.Eco_DL
                 SumTotalPrice = ToDecimal(this.ExecuteToString(" select sum(Je_OK) as sumPrice from PingBiao_TB_FywjMx " +
                                                                " where BiaoDuanGuid='" + EscapeSqlValue(BiaoDuanGuid) + "' and DanWeiGuid='" + EscapeSqlValue(DanWeiGuid) + "'" + JscwGCZZJConfig), 0.00M);
                 TotalPrice = ToDecimal(this.ExecuteToString(" select TouBiaoTotal as TotalPrice from PingBiao_TouBiao_DetailBaoJia " +
-                                                            " where BiaoDuanGuid='" + EscapeSqlValue(BiaoDuanGuid) + "' and DanWeiGuid='" + EscapeSqlValue(DanWeiGuid) + "' and OrderNum <> 0"),0.00M);
+                                                            " where BiaoDuanGuid='" + EscapeSqlValue(BiaoDuanGuid) + "' and DanWeiGuid='" + EscapeSqlValue(DanWeiGuid) + "' and OrderNum = 0"),0.00M);
                 if (IsPriceError(SumTotalPrice, TotalPrice) && MethErrorItem.Select("DanWeiGuid='" + DanWeiGuid + "' and ErrorType=" + 10 + "").Length == 0)
                 {
                     InsertError_MathError(ref MethErrorItem, BiaoDuanGuid, DanWeiGuid, DanWeiName, "单项工程", "", "单位工程总价之和=工程总造价", "单项工程总价", "单项工程费汇总表", TotalPrice, SumTotalPrice, "1", "10", SumTotalPrice - TotalPrice, "", "", 0.00M, 0.00M, 0.00M, 0.00M, 0.00M, 0.00M, 0.00M);

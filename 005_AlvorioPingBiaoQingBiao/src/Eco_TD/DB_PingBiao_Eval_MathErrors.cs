@@ -578,7 +578,7 @@ namespace Alvorio.PingBiao.QingBiao.Eco_TD
                 //措施项目清单计价表--验算  人工费＋材料费＋机械费＋管理费＋利润＝综合单价
                 StringBuilder sqlcsxmzhdj = new StringBuilder();
                 sqlcsxmzhdj.Append(@" select DanWeiGCName,DanWeiGCNo,(LaborUnitPrice_OK+MaterialUnitPrice_OK+MachineUnitPrice_OK+OverheadUnitPrice_OK+Profit_OK) as SumPrice,
-                                    ZongHeUnitPrice,MeasureItemName,Unit,LaborUnitPrice,MaterialUnitPrice,
+                                    ZongHeUnitPrice_OK as ZongHeUnitPrice,MeasureItemName,Unit,LaborUnitPrice,MaterialUnitPrice,
                                     MachineUnitPrice,OverheadUnitPrice,Quantity,Profit from PingBiao_TB_MeasureItem                
                         where BiaoDuanGuid='" + EscapeSql(BiaoDuanGuid) + "' and DanWeiGuid='" + EscapeSql(DanWeiGuid) + "'");
                 dv = ExecuteDataView(sqlcsxmzhdj.ToString());
@@ -619,7 +619,7 @@ namespace Alvorio.PingBiao.QingBiao.Eco_TD
                                  " where BiaoDuanGuid='" + EscapeSql(BiaoDuanGuid) + "' and DanWeiGuid='" + EscapeSql(DanWeiGuid) + "'" + JscwGCZZJConfig), 0);
 
                 TotalPrice = ToDecimal(ExecuteToString(" select TouBiaoTotal as TotalPrice from PingBiao_TouBiao_DetailBaoJia" +
-                     " where BiaoDuanGuid='" + EscapeSql(BiaoDuanGuid) + "' and DanWeiGuid='" + EscapeSql(DanWeiGuid) + "' and OrderNum <> 0"), 0);
+                     " where BiaoDuanGuid='" + EscapeSql(BiaoDuanGuid) + "' and DanWeiGuid='" + EscapeSql(DanWeiGuid) + "' and OrderNum = 0"), 0);
 
                 if (IsPriceError(SumPrice, TotalPrice))
                 {
