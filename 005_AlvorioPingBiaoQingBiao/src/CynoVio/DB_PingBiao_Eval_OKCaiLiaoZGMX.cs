@@ -97,8 +97,8 @@ namespace Alvorio.PingBiao.QingBiao.CynoVio {
 				string strErrorType = "";
 				string strErrorContent = "";
 				string strRightContent = "";
-				if (QingBiaoCfgTL.ZgclDuoXiang && !lstZB.ContainsKey(item.Key)) {
-					InsertError_OtherItem(ref dtError, BiaoDuanGuid, item.Value.DanWeiGCNO, item.Value.DanWeiGCName, DanWeiGuid, DanWeiName, item.Value.Clbh, item.Value.Mc, "", "", 1, 0, "000", "暂估材料", "多项目", item.Value.Row_ID);
+				if (!lstZB.ContainsKey(item.Key)) {
+					if (QingBiaoCfgTL.ZgclDuoXiang) InsertError_OtherItem(ref dtError, BiaoDuanGuid, item.Value.DanWeiGCNO, item.Value.DanWeiGCName, DanWeiGuid, DanWeiName, item.Value.Clbh, item.Value.Mc, "", "", 1, 0, "000", "暂估材料", "多项目", item.Value.Row_ID);
 					continue;
 				}
 				if (QingBiaoCfgTL.ZgclMcError && ComFunction.FormatSpecialStr(mc) != ComFunction.FormatSpecialStr(lstZB[item.Key].Mc)) {
@@ -385,8 +385,8 @@ namespace Alvorio.PingBiao.QingBiao.CynoVio {
 				strErrorType = "";
 				strErrorContent = "";
 				strRightContent = "";
-				if (QingBiaoCfgTL.JgclDuoXiang && !lstZB.ContainsKey(item.Key)) {
-					InsertError_OtherItem(ref dtError, BiaoDuanGuid, item.Value.DanWeiGCNO, item.Value.DanWeiGCName, DanWeiGuid, DanWeiName, clbh, mc, item.Value.Mc, "", 1, 0, "000", "甲供材料", "多项目", item.Value.Row_ID);
+				if (!lstZB.ContainsKey(item.Key)) {
+					if (QingBiaoCfgTL.JgclDuoXiang) InsertError_OtherItem(ref dtError, BiaoDuanGuid, item.Value.DanWeiGCNO, item.Value.DanWeiGCName, DanWeiGuid, DanWeiName, clbh, mc, item.Value.Mc, "", 1, 0, "000", "甲供材料", "多项目", item.Value.Row_ID);
 					continue;
 				}
 				if (QingBiaoCfgTL.JgclMcError && ComFunction.FormatSpecialStr(mc) != ComFunction.FormatSpecialStr(lstZB[item.Key].Mc)) {
