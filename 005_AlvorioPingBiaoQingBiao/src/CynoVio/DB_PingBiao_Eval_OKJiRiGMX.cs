@@ -97,7 +97,7 @@ namespace Alvorio.PingBiao.QingBiao.CynoVio
                         {
                             tiaozhengTotal = zhdj * (Convert.ToDecimal(zbItems[item.Key].ZdSl) - zdsl);
                         }
-                        this.InsertError_OtherItem(ref tableAdd, BiaoDuanGuid, item.Value.DanWeiGCNO, item.Value.DanWeiGCName, DanWeiGuid, DanWeiName, xh, zdmc, cwlx, tzsm, szsm.Split(',').Length, tiaozhengTotal, "100", "计日工", szsm, item.Value.Row_ID);
+                        this.InsertError_OtherItem(ref tableAdd, BiaoDuanGuid, item.Value.DanWeiGCNO, item.Value.DanWeiGCName, DanWeiGuid, DanWeiName, xh, zdmc, cwlx, tzsm, szsm.TrimEnd(',').Split(',').Length, tiaozhengTotal, "100", "计日工", szsm, item.Value.Row_ID);
                     }
                 }
             }
