@@ -192,7 +192,7 @@ namespace Alvorio.PingBiao.QingBiao.CynoVio
                  JE_UpperTotal = decimal.Zero;
             if (ErrorType == "缺项目")
             {
-                string zbje = ExecuteToString("select je_Ok from PingBiao_TB_ZhuanYeGCZGJMX where BiaoDuanGuid='" + SafeSqlValue(BiaoDuanGuid) + "' and DanWeiGCNo='" + SafeSqlValue(DanWeiGCNo) + "' and XH='" + SafeSqlValue(XH) + "'");
+                string zbje = ExecuteToString("select je from PingBiao_ZB_ZhuanYeGCZGJ where BiaoDuanGuid='" + SafeSqlValue(BiaoDuanGuid) + "' and DanWeiGCNo='" + SafeSqlValue(DanWeiGCNo) + "' and XH='" + SafeSqlValue(XH) + "'");
                 if (zbje != "")
                 {
                     JE_LowerTotal = Convert.ToDecimal(zbje);
