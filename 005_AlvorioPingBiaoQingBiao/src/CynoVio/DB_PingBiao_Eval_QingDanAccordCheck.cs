@@ -271,7 +271,7 @@ namespace Alvorio.PingBiao.QingBiao.CynoVio
 
             if (TiaoZhengType == "901")
             {
-                return -ZongHeUnitPrice;
+                return -ZongHeUnitPrice * TBQuantity;
             }
 
             if (TiaoZhengType == "902")

@@ -211,7 +211,7 @@ namespace Alvorio.PingBiao.QingBiao.Eco_H
             }
             if (TiaoZhengType == "901")  //多报
             {
-                return -UnitPrice;
+                return -UnitPrice * Quantity_TB;
             }
             if (TiaoZhengType == "902")  //多量
             {
