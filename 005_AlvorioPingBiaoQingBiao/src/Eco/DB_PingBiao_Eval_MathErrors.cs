@@ -353,7 +353,7 @@ namespace Alvorio.PingBiao.QingBiao.Eco
             if (QingBiaoCfg.JscwCSXMZHDJ)
             {
                 StringBuilder builder5 = new StringBuilder();
-                builder5.Append(" select DanWeiGCName, DanWeiGCNo,(LaborUnitPrice_OK+MaterialUnitPrice_OK+MachineUnitPrice_OK+OverheadUnitPrice_OK+Profit_OK) as SumPrice,\r\n                                    ZongHeUnitPrice,MeasureItemName,Unit,LaborUnitPrice,MaterialUnitPrice,\r\n                                    MachineUnitPrice,OverheadUnitPrice,Quantity,Profit from PingBiao_TB_MeasureItem                \r\n                        where BiaoDuanGuid='" + EscapeSql(BiaoDuanGuid) + "' and DanWeiGuid='" + EscapeSql(DanWeiGuid) + "'");
+                builder5.Append(" select DanWeiGCName, DanWeiGCNo,(LaborUnitPrice_OK+MaterialUnitPrice_OK+MachineUnitPrice_OK+OverheadUnitPrice_OK+Profit_OK) as SumPrice,\r\n                                    ZongHeUnitPrice_OK as ZongHeUnitPrice,MeasureItemName,Unit,LaborUnitPrice,MaterialUnitPrice,\r\n                                    MachineUnitPrice,OverheadUnitPrice,Quantity,Profit from PingBiao_TB_MeasureItem                \r\n                        where BiaoDuanGuid='" + EscapeSql(BiaoDuanGuid) + "' and DanWeiGuid='" + EscapeSql(DanWeiGuid) + "'");
                 dv = this.ExecuteDataView(builder5.ToString());
                 for (int j = 0; j < dv.Count; j++)
                 {
@@ -374,7 +374,7 @@ namespace Alvorio.PingBiao.QingBiao.Eco
                 decimal num = 0M;
                 decimal num2 = 0M;
                 num = this.ToDecimal(this.ExecuteToString(" select sum(Je_OK) as sumPrice from PingBiao_TB_FywjMx  where BiaoDuanGuid='" + EscapeSql(BiaoDuanGuid) + "' and DanWeiGuid='" + EscapeSql(DanWeiGuid) + "'" + this.JscwGCZZJConfig), 0M);
-                num2 = this.ToDecimal(this.ExecuteToString(" select TouBiaoTotal as TotalPrice from PingBiao_TouBiao_DetailBaoJia  where BiaoDuanGuid='" + EscapeSql(BiaoDuanGuid) + "' and DanWeiGuid='" + EscapeSql(DanWeiGuid) + "' and OrderNum <> 0"), 0M);
+                num2 = this.ToDecimal(this.ExecuteToString(" select TouBiaoTotal as TotalPrice from PingBiao_TouBiao_DetailBaoJia  where BiaoDuanGuid='" + EscapeSql(BiaoDuanGuid) + "' and DanWeiGuid='" + EscapeSql(DanWeiGuid) + "' and OrderNum = 0"), 0M);
                 if (this.IsPriceError(num, num2) && (this.MethErrorItem.Select("DanWeiGuid='" + DanWeiGuid + "' and ErrorType=10").Length == 0))
                 {
                     this.InsertError_MathError(ref this.MethErrorItem, BiaoDuanGuid, DanWeiGuid, DanWeiName, "单项工程", "", "单位工程总价之和=工程总造价", "单项工程总价", "单项工程费汇总表", num2, num, "1", "10", num - num2, "", "", 0M, 0M, 0M, 0M, 0M, 0M, 0M);
