@@ -152,8 +152,9 @@ namespace Alvorio.PingBiao.QingBiao.Eco
                 {
                     return;
                 }
-                if (QingBiaoCfg.ZljeDXError && !dicZBZanLieJEMX.ContainsKey( kvp.Key))//多项//错误类型1
+                if (!dicZBZanLieJEMX.ContainsKey( kvp.Key))//多项//错误类型1
                 {
+                    if (QingBiaoCfg.ZljeDXError)
                     InsertError_OtherItem(ref dtError_OtherItem, BiaoDuanGuid, kvp.Value.DanWeiGCNO, kvp.Value.DanWeiGCName, DanWeiGuid, DanWeiName,
                         kvp.Value.Xh, kvp.Value.Mc, kvp.Value.Mc, "", 1, GetTiaoZhengJE(kvp.Value.Xh, kvp.Value.DanWeiGCNO, DanWeiGuid, "多项目"), "801", "暂列金额", "暂列金额多项目", kvp.Value.Row_ID);
                 }
