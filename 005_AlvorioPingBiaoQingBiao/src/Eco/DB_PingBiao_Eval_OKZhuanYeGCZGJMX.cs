@@ -61,7 +61,7 @@ namespace Alvorio.PingBiao.QingBiao.Eco
             if (dicZBZhuanYeGCZGJMXDv == null)
             {
                 dicZBZhuanYeGCZGJMXDv = new Dictionary<string, Dictionary<string, bool>>();
-                foreach (DataRowView drv in ExecuteDataView("SELECT DanWeiGCNo,Xh,COUNT(*) AS NUM from PingBiao_ZB_ZanLieJEMX where BiaoDuanGuid='" + EscapeSql(BiaoDuanGuid) + "' GROUP BY DanWeiGCNo,Xh"))
+                foreach (DataRowView drv in ExecuteDataView("SELECT DanWeiGCNo,Xh,COUNT(*) AS NUM from PingBiao_ZB_ZhuanYeGCZGJ where BiaoDuanGuid='" + EscapeSql(BiaoDuanGuid) + "' GROUP BY DanWeiGCNo,Xh"))
                 {
                     if (dicZBZhuanYeGCZGJMXDv.ContainsKey(drv["DanWeiGCNo"].ToString()) == false)
                     {
@@ -175,7 +175,7 @@ namespace Alvorio.PingBiao.QingBiao.Eco
                     dicZBZhuanYeGCZGJMXDv[DanWeiGCNo][xh]
                     )
                 {
-                    return;
+                    continue;
                 }
 
                 //多项
@@ -205,6 +205,10 @@ namespace Alvorio.PingBiao.QingBiao.Eco
                 }
 
                 #region 清单错误
+                if (lstZB.ContainsKey(item.Key) == false)
+                {
+                    continue;
+                }
                 //名称错
                 if (QingBiaoCfg.ZygczgjMCError && ComFunction.FormatSpecialStr(mc)
                      != ComFunction.FormatSpecialStr(lstZB[item.Key].Mc))
