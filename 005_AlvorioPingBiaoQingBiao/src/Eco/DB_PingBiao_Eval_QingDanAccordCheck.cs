@@ -748,7 +748,7 @@ namespace Alvorio.PingBiao.QingBiao.Eco
             //多清单
             if (TiaoZhengType == "901")
             {
-                return -UnitPrice;
+                return -UnitPrice * TBQuantity;
             }
             //不考虑国产调内
             if (TiaoZhengType == "902")
