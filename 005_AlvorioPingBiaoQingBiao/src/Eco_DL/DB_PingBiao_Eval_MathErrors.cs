@@ -193,7 +193,7 @@ namespace Alvorio.PingBiao.QingBiao.Eco_DL
                     计日工项目费用综合单价×暂定数量=合计错误
                 */
                 StringBuilder ItemSql = new StringBuilder();
-                ItemSql.Append("select DanWeiGCName, DanWeiGCNo,zhdj_OK as zhdj,zdsl_OK as zdsl,(zhdj_OK*zdsl_OK) as UnitPriceMultQuantity,zhhj,mc,xh,dw from PingBiao_TB_JiRiGMX \r\n                         where BiaoDuanGuid='" + EscapeSqlValue(BiaoDuanGuid) + "'and DanWeiGuid='" + EscapeSqlValue(DanWeiGuid) + "' ");
+                ItemSql.Append("select DanWeiGCName, DanWeiGCNo,zhdj_OK as zhdj,zdsl_OK as zdsl,(zhdj_OK*zdsl_OK) as UnitPriceMultQuantity,zhhj_OK as zhhj,mc,xh,dw from PingBiao_TB_JiRiGMX \r\n                         where BiaoDuanGuid='" + EscapeSqlValue(BiaoDuanGuid) + "'and DanWeiGuid='" + EscapeSqlValue(DanWeiGuid) + "' ");
                
                 dv = this.ExecuteDataView(ItemSql.ToString());
                 for (int i = 0; i < dv.Count; i++)
@@ -270,7 +270,7 @@ namespace Alvorio.PingBiao.QingBiao.Eco_DL
             {/*措施项目计算错误
                 */
                 StringBuilder ItemSql = new StringBuilder();
-                ItemSql.Append(" select DanWeiGCName,DanWeiGCNo,(LaborUnitPrice_OK+MaterialUnitPrice_OK+MachineUnitPrice_OK+OverheadUnitPrice_OK+Profit_OK) as SumPrice,\r\n                                    ZongHeUnitPrice,MeasureItemName,Unit,LaborUnitPrice,MaterialUnitPrice,\r\n                                    MachineUnitPrice,OverheadUnitPrice,Quantity,Profit from PingBiao_TB_MeasureItem                \r\n                        where BiaoDuanGuid='" + EscapeSqlValue(BiaoDuanGuid) + "' and DanWeiGuid='" + EscapeSqlValue(DanWeiGuid) + "'");
+                ItemSql.Append(" select DanWeiGCName,DanWeiGCNo,(LaborUnitPrice_OK+MaterialUnitPrice_OK+MachineUnitPrice_OK+OverheadUnitPrice_OK+Profit_OK) as SumPrice,\r\n                                    ZongHeUnitPrice_OK as ZongHeUnitPrice,MeasureItemName,Unit,LaborUnitPrice,MaterialUnitPrice,\r\n                                    MachineUnitPrice,OverheadUnitPrice,Quantity,Profit from PingBiao_TB_MeasureItem                \r\n                        where BiaoDuanGuid='" + EscapeSqlValue(BiaoDuanGuid) + "' and DanWeiGuid='" + EscapeSqlValue(DanWeiGuid) + "'");
               
                 dv = this.ExecuteDataView(ItemSql.ToString());
                 for (int i = 0; i < dv.Count; i++)
