@@ -118,7 +118,7 @@ namespace Alvorio.PingBiao.QingBiao.Eco_DL
                         {
                             tolJE = tbhdj * (Convert.ToDecimal(dictZB[tb.Key].ZdSl) - tbsl);
                         }
-                        this.InsertError_OtherItem(ref dt, BiaoDuanGuid, tb.Value.DanWeiGCNO, tb.Value.DanWeiGCName, DanWeiGuid, DanWeiName, xh, tbmc, errorContent, zbmc, errorDescription.Split(",".ToCharArray()).Length, tolJE, "100", "计日工", errorDescription, tb.Value.Row_ID);
+                        this.InsertError_OtherItem(ref dt, BiaoDuanGuid, tb.Value.DanWeiGCNO, tb.Value.DanWeiGCName, DanWeiGuid, DanWeiName, xh, tbmc, errorContent, zbmc, errorDescription.TrimEnd(',').Split(",".ToCharArray()).Length, tolJE, "100", "计日工", errorDescription, tb.Value.Row_ID);
                     }
                 }
 
