@@ -83,7 +83,7 @@ namespace Alvorio.PingBiao.QingBiao.Eco_DL
 
                 if (dvZB.Table.Select("XH='" + EscapeSql(XH) + "'").Length > 1)
                 {
-                    return;
+                    continue;
                 }
 
                 if (QingBiaoCfgDL.ZljeDXError && !dicZB.ContainsKey(k.Key))
@@ -91,7 +91,7 @@ namespace Alvorio.PingBiao.QingBiao.Eco_DL
                     InsertError_OtherItem(ref dtError, BiaoDuanGuid, k.Value.DanWeiGCNO, k.Value.DanWeiGCName, DanWeiGuid, DanWeiName, XH, MC,
                        MC, "", 1, GetTiaoZhengJE(k.Value.Xh, k.Value.DanWeiGCNO, DanWeiGuid, "多项目"), "801", "暂列金额", "多项目", k.Value.Row_ID);
                 }
-                else
+                else if (dicZB.ContainsKey(k.Key))
                 {
                     if (QingBiaoCfgDL.ZljeMcError && ComFunction.FormatSpecialStr(MC) != ComFunction.FormatSpecialStr(dicZB[k.Key].Mc))
                     {
