@@ -84,14 +84,14 @@ namespace Alvorio.PingBiao.QingBiao.Eco_DL
                 string RightContent = "";
                 if (dvZB.Table.Select("XH='" + EscapeSql(XH) + "'").Length > 1)
                 {
-                    return;
+                    continue;
                 }
                 if (QingBiaoCfgDL.ZygczgjDuoXiang && !dicZB.ContainsKey(k.Key))
                 {
                     InsertError_OtherItem(ref dtError, BiaoDuanGuid,k.Value.DanWeiGCNO, k.Value.DanWeiGCName, DanWeiGuid, DanWeiName, XH, MC,
                        k.Value.Mc, "", 1, GetTiaoZhengJE(k.Value.Xh, k.Value.DanWeiGCNO, DanWeiGuid, "多项目"), "901", "专业工程暂估价", "多项目", k.Value.Row_ID);
                 }
-                else
+                else if (dicZB.ContainsKey(k.Key))
                 {
                     if (QingBiaoCfgDL.ZygczgjMCError && ComFunction.FormatSpecialStr(MC) != ComFunction.FormatSpecialStr(dicZB[k.Key].Mc))
                     {
