@@ -546,7 +546,7 @@ namespace Alvorio.PingBiao.QingBiao.Eco_DL
             }
             else if (TiaoZhengType == "901")
             {
-                return -ZongHeUnitPrice;
+                return -ZongHeUnitPrice * TouBiaoQty;
             }
             else if (TiaoZhengType == "902")
             {
