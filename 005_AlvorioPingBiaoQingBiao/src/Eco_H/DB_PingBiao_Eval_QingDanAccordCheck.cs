@@ -89,7 +89,7 @@ namespace Alvorio.PingBiao.QingBiao.Eco_H
 
 
                 TB_CSData = item.Value.CanShuData.ToString();
-                if (TB_CSData != lstZB[item.Key].CanShuData.ToString())
+                if (lstZB.ContainsKey(item.Key) && TB_CSData != lstZB[item.Key].CanShuData.ToString())
                 {
                     ErrorTypeStr += "4,";
                     ErrorStrZB = ErrorStrZB + "正确参数值：" + lstZB[item.Key].CanShuData.ToString() + "~";
