@@ -132,7 +132,7 @@ namespace Alvorio.PingBiao.QingBiao.Eco_JT
             }
 
             //重复清单项检查，如果招标和投标重复项不参与检查则不需要特殊处理
-            if (QingBiaoCfgJT.QingDanCFError)
+            if (QingBiaoCfgJT.QingDanCFError && ParentQingDanNo == "")
             {
                 //查询当前单位工程内重复项
                 PingBiao_TB_QingDanItem qdtb = new PingBiao_TB_QingDanItem(this);
