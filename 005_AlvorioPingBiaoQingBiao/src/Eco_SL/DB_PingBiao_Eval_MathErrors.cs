@@ -130,7 +130,7 @@ namespace Alvorio.PingBiao.QingBiao.Eco_SL
                             DanWeiGuid, DanWeiName, "单项工程", "",
                             "分组工程总价之和=工程总造价", "工程项目总价",
                             "工程项目总价表",
-                           TotalPrice, SumTotalPrice, "1", "10", SumTotalPrice - TotalPrice, "", "", 0, 0, 0, 0, 0, 0, 0
+                           TotalPrice + sumPrice, SumTotalPrice, "1", "10", SumTotalPrice - (TotalPrice + sumPrice), "", "", 0, 0, 0, 0, 0, 0, 0
                         );
                     }
                 }
