@@ -475,7 +475,7 @@ namespace Alvorio.PingBiao.QingBiao.Eco_TD
             {
                 //计日工项目清单计价表-->计日工项目费用-->单价×数量＝合价
                 StringBuilder sqljrg = new StringBuilder();
-                sqljrg.Append(@"select DanWeiGCName, DanWeiGCNo,zhdj_OK as zhdj,zdsl_OK as zdsl,(zhdj_OK*zdsl_OK) as UnitPriceMultQuantity,zhhj,mc,xh,dw from PingBiao_TB_JiRiGMX 
+                sqljrg.Append(@"select DanWeiGCName, DanWeiGCNo,zhdj_OK as zhdj,zdsl_OK as zdsl,(zhdj_OK*zdsl_OK) as UnitPriceMultQuantity,zhhj_OK as zhhj,mc,xh,dw from PingBiao_TB_JiRiGMX 
                          where BiaoDuanGuid='" + EscapeSql(BiaoDuanGuid) + "'and DanWeiGuid='" + EscapeSql(DanWeiGuid) + "' ");
                 dv = ExecuteDataView(sqljrg.ToString());
                 for (int i = 0; i < dv.Count; i++)
