@@ -120,7 +120,7 @@ namespace Alvorio.PingBiao.QingBiao.Eco_TD
                     InsertError_OtherItem(ref dtError, BiaoDuanGuid, key.Value.DanWeiGCNO, key.Value.DanWeiGCName, DanWeiGuid,
                            DanWeiName, key.Value.Clbh, key.Value.Mc, "", "", 1, 0, "000", "暂估材料", "多项目", key.Value.Row_ID);
                 }
-                else
+                else if (dicZB.ContainsKey(key.Key))
                 {
                     if (QingBiaoCfgTD.ZgclMcError)
                     {
