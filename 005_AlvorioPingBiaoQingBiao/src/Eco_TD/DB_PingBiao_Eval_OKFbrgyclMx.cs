@@ -94,7 +94,7 @@ namespace Alvorio.PingBiao.QingBiao.Eco_TD
                     InsertError_OtherItem(ref dtError, BiaoDuanGuid, key.Value.DanWeiGCNO, key.Value.DanWeiGCName, DanWeiGuid,
                            DanWeiName, Clbh, Mc, key.Value.Mc, "", 1, 0, "000", "甲供材料", "多项目", key.Value.Row_ID);
                 }
-                else
+                else if (dicZB.ContainsKey(key.Key))
                 {
                     if (QingBiaoCfgTD.JgclMcError)
                     {
