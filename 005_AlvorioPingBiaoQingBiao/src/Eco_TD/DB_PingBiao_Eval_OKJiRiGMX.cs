@@ -96,7 +96,7 @@ namespace Alvorio.PingBiao.QingBiao.Eco_TD
                   
                     if (ErrorDescription.EndsWith("\r\n"))
                     {
-                        ErrorDescription = ErrorDescription.Substring(0, ErrorDescription.Length - 2);
+                        ErrorDescription = ErrorDescription.Substring(0, ErrorDescription.Length - 3);
                     }
                     if (ErrorDescription != "")
                     {
