@@ -101,13 +101,13 @@ namespace Alvorio.PingBiao.QingBiao.Eco_TD
                 ErrorContent = "";
                 if (dvZB.Table.Select("XH='" + EscapeSql(TB_XH) + "'").Length > 1)
                 {
-                    return;
+                    continue;
                 }
                 if (QingBiaoCfgTD.ZljeDXError && !lstZB.ContainsKey(kv.Key))
                 {
                     InsertError_OtherItem(ref dtError, BiaoDuanGuid, kv.Value.DanWeiGCNO, kv.Value.DanWeiGCName, DanWeiGuid, DanWeiName, kv.Value.Xh, kv.Value.Mc, kv.Value.Mc, "", 1, GetTiaoZhengJE(kv.Value.Xh, kv.Value.DanWeiGCNO, DanWeiGuid, "多项目"), "801", "暂列金额", "多项目", kv.Value.Row_ID);
                 }
-                else
+                else if (lstZB.ContainsKey(kv.Key))
                 {
                     if (QingBiaoCfgTD.ZljeMcError && ComFunction.FormatSpecialStr(TB_Mc) != ComFunction.FormatSpecialStr(lstZB[kv.Key].Mc))
                     {
