@@ -104,13 +104,13 @@ namespace Alvorio.PingBiao.QingBiao.Eco_TD
 
                 if (dvZB.Table.Select("XH='" + EscapeSql(TB_XH) + "'").Length > 1)
                 {
-                    return;
+                    continue;
                 }
                 if (QingBiaoCfgTD.ZygczgjDuoXiang && !lstZB.ContainsKey(kv.Key))
                 {
                     InsertError_OtherItem(ref dtError, BiaoDuanGuid, kv.Value.DanWeiGCNO, kv.Value.DanWeiGCName, DanWeiGuid, DanWeiName, TB_XH, TB_Mc, kv.Value.Mc, "", 1, GetTiaoZhengJE(TB_XH, kv.Value.DanWeiGCNO, DanWeiGuid, "多项目"), "901", "专业工程暂估价", "多项目", kv.Value.Row_ID);
                 }
-                else
+                else if (lstZB.ContainsKey(kv.Key))
                 {
                     if (QingBiaoCfgTD.ZygczgjMCError && ComFunction.FormatSpecialStr(TB_Mc) != ComFunction.FormatSpecialStr(lstZB[kv.Key].Mc))
                     {
