@@ -424,7 +424,7 @@ namespace Alvorio.PingBiao.QingBiao.Eco_TD
             }
             else if (TiaoZhengType == "901")
             {
-                return 0 - DanJia;
+                return 0 - DanJia * TBSL;
             }
             else if (TiaoZhengType == "902")
             {
