@@ -286,12 +286,12 @@ namespace Alvorio.PingBiao.QingBiao.Entity
 
                     try
                     {
-                        child.Add(BiaoDuanFeiYongXiangMuQD.FeiYongXType, BiaoDuanFeiYongXiangMuQD);
+                        child.Add(BiaoDuanFeiYongXiangMuQD.FeiYongXType ?? string.Empty, BiaoDuanFeiYongXiangMuQD);
                     }
                     catch
                     {
                         col.Add(BiaoDuanFeiYongXiangMuQD);
-                        child[BiaoDuanFeiYongXiangMuQD.FeiYongXType].Isduplicate = true;
+                        child[BiaoDuanFeiYongXiangMuQD.FeiYongXType ?? string.Empty].Isduplicate = true;
                         BiaoDuanFeiYongXiangMuQD.Isduplicate = true;
                     }
                 }
