@@ -576,7 +576,7 @@ namespace Alvorio.PingBiao.QingBiao
         /// </summary>
         public DataView GetAllDanWei(string BiaoDuanGuid)
         {
-            string sqlstr = "SELECT * FROM PingBiao_KaibiaoTouBiao WHERE  BiaoDuanGuid=@BiaoDuanGuid   order by Row_ID asc";
+            string sqlstr = IsOracle() ? "SELECT * FROM PingBiao_KaibiaoTouBiao WHERE  BiaoDuanGuid=:BiaoDuanGuid   order by Row_ID asc" : "SELECT * FROM PingBiao_KaibiaoTouBiao WHERE  BiaoDuanGuid=@BiaoDuanGuid   order by Row_ID asc";
             DbCommand dbcom = Db.GetSqlStringCommand(sqlstr);
             Db.AddInParameter(dbcom, "BiaoDuanGuid", DbType.String, BiaoDuanGuid);
 
@@ -610,7 +610,7 @@ namespace Alvorio.PingBiao.QingBiao
 
         public DataView SelectPassRecord(string BiaoDuanGuid)
         {
-            string sqlstr = "SELECT AnBiaoNo AS AnBiaoName,PingBiao_KaibiaoTouBiao.* FROM PingBiao_KaibiaoTouBiao WHERE  BiaoDuanGuid=:BiaoDuanGuid AND ISNextPass ='1' order by Row_ID";
+            string sqlstr = IsOracle() ? "SELECT AnBiaoNo AS AnBiaoName,PingBiao_KaibiaoTouBiao.* FROM PingBiao_KaibiaoTouBiao WHERE  BiaoDuanGuid=:BiaoDuanGuid AND ISNextPass ='1' order by Row_ID" : "SELECT AnBiaoNo AS AnBiaoName,PingBiao_KaibiaoTouBiao.* FROM PingBiao_KaibiaoTouBiao WHERE  BiaoDuanGuid=@BiaoDuanGuid AND ISNextPass ='1' order by Row_ID";
             DbCommand dbcom = Db.GetSqlStringCommand(sqlstr);
             Db.AddInParameter(dbcom, "BiaoDuanGuid", DbType.String, BiaoDuanGuid);
 
