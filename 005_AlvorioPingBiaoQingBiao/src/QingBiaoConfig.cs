@@ -18,7 +18,7 @@ namespace Alvorio.PingBiao.QingBiao
     {
         private bool IsAccess;
         private string DQInfo = "";
-        private Dictionary<string, string> hashvalue;
+        private Dictionary<string, string> hashvalue = new Dictionary<string, string>();
         protected string sDllPath = string.Empty;
         private XmlDocument xmlDoc;
 
@@ -140,10 +140,10 @@ namespace Alvorio.PingBiao.QingBiao
                     fullName = HttpRuntime.BinDirectory;
                     if (File.Exists(fullName + "MathCheckData.xml"))
                     {
-                        this.xmlDoc = new XmlDocument();
-                        this.xmlDoc.XmlResolver = null;
-                        this.xmlDoc.Load(fullName + "MathCheckData.xml");
-                        node = this.xmlDoc.SelectSingleNode(key);
+                        XmlDocument mathDoc = new XmlDocument();
+                        mathDoc.XmlResolver = null;
+                        mathDoc.Load(fullName + "MathCheckData.xml");
+                        node = mathDoc.SelectSingleNode(key);
                         if (node != null)
                         {
                             innerText = node.Attributes[AttribName].Value;
@@ -157,10 +157,10 @@ namespace Alvorio.PingBiao.QingBiao
                     fullName = Environment.CurrentDirectory;
                     if (File.Exists(fullName + @"\MathCheckData.xml"))
                     {
-                        this.xmlDoc = new XmlDocument();
-                        this.xmlDoc.XmlResolver = null;
-                        this.xmlDoc.Load(fullName + @"\MathCheckData.xml");
-                        node = this.xmlDoc.SelectSingleNode(key);
+                        XmlDocument mathDoc = new XmlDocument();
+                        mathDoc.XmlResolver = null;
+                        mathDoc.Load(fullName + @"\MathCheckData.xml");
+                        node = mathDoc.SelectSingleNode(key);
                         if (node != null)
                         {
                             innerText = node.Attributes[AttribName].Value;
