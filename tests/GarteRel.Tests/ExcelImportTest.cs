@@ -201,6 +201,18 @@ namespace GarteRel.Tests
         }
 
         [Fact]
+        public void 没有数据工作表时导入窗口照常打开()
+        {
+            using (FrmExcelImport frm = Form("TB_QD", "T1", Excel("编制说明{PDF}", QDHeader)))
+            using (ExcelImport import = frm.CreateImport())
+            {
+                import.Show();
+                Application.DoEvents();
+                Assert.Equal("记录总条数：0，其中0条无效行", import.Controls["lblInfo"].Text);
+            }
+        }
+
+        [Fact]
         public void 投标单位的清单记下单位名称()
         {
             using (FrmExcelImport frm = Form("TB_QD", "T1", Excel("分部分项工程量清单计价表", QDHeader,

@@ -125,6 +125,34 @@ namespace GarteRel.Tests
         }
 
         [Fact]
+        public void 清除证书失败时报告失败且窗口还在()
+        {
+            //证书库 My 不是目录时删除失败
+            string store = Path.Combine(Environment.GetEnvironmentVariable("XDG_CONFIG_HOME"), ".mono", "certs", "My");
+            if (Directory.Exists(store))
+            {
+                Directory.Delete(store, true);
+            }
+            Directory.CreateDirectory(Path.GetDirectoryName(store));
+            File.WriteAllText(store, "");
+            try
+            {
+                using (MessageBoxCloser closer = new MessageBoxCloser())
+                using (FrmHuanJingJianCe frm = new FrmHuanJingJianCe())
+                {
+                    Assert.Throws<Exception>(() => DealCertificates.delCertificates());
+                    frm.Show();
+                    ((Button)frm.Controls["btnDelCert"]).PerformClick();
+                    Assert.True(frm.Visible);
+                }
+            }
+            finally
+            {
+                File.Delete(store);
+            }
+        }
+
+        [Fact]
         public void 系统检测出错的项显示出错信息()
         {
             using (FrmHuanJingJianCe frm = JianCe())

@@ -7,12 +7,12 @@ INSERT INTO PingBiao_ZB_DanWeiGC(BiaoDuanGuid,DanWeiGuid,GCType,DanWeiGCNo,DanWe
 INSERT INTO PingBiao_ZB_QingDanItem(BiaoDuanGuid,DanWeiGCNo,DanWeiGCName,QingDanNO,QingDanName,XiangMuTZ,Unit,Quantity,Parent_Qdbm) VALUES
   ('B1','U3','土建','010101001001','平整场地','一类土','m2',100,''),('B1','U3','土建','010401001001','砖基础','M5','m3',50,''),
   ('B1','U3','土建','010501001001','垫层','C15','m3',20,''),('B1','U3','土建','01040100100101','防潮层','','m2',5,'010401001001');
--- 甲：数量 90、单位 m2、多一条 01B001、缺子目；乙：砖基础数量 45，其余与招标相同
+-- 甲：数量 90、单位 m2、多 2 项 01B001、缺子目；乙：砖基础数量 45，其余与招标相同
 INSERT INTO PingBiao_TB_QingDanItem(BiaoDuanGuid,DanWeiGuid,DanWeiName,DanWeiGCNo,DanWeiGCName,QingDanNO,QingDanName,XiangMuTZ,Unit,Quantity,Quantity_OK,ZongHeUnitPrice,ZongHeUnitPrice_OK,Parent_Qdbm,Row_ID) VALUES
   ('B1','T2','甲建设公司','U3','土建','010101001001','平整场地','一类土','m2',90,90,10,10,'',1),
   ('B1','T2','甲建设公司','U3','土建','010401001001','砖基础','M5','m3',50,50,300,300,'',2),
   ('B1','T2','甲建设公司','U3','土建','010501001001','垫层','C15','m2',20,20,400,400,'',3),
-  ('B1','T2','甲建设公司','U3','土建','01B001','补充项','','项',1,1,100,100,'',4),
+  ('B1','T2','甲建设公司','U3','土建','01B001','补充项','','项',2,2,50,50,'',4),
   ('B1','T3','乙建设公司','U3','土建','010101001001','平整场地','一类土','m2',100,100,12,12,'',1),
   ('B1','T3','乙建设公司','U3','土建','010401001001','砖基础','M5','m3',45,45,280,280,'',2),
   ('B1','T3','乙建设公司','U3','土建','010501001001','垫层','C15','m3',20,20,380,380,'',3),

@@ -10,8 +10,9 @@ INSERT INTO PingBiao_TB_QingDanItem(BiaoDuanGuid,DanWeiGuid,DanWeiName,DanWeiGCN
   ZongHeUnitPrice,ZongHeTotalPrice,QingDanType,Zgj,Quantity_OK,ZongHeUnitPrice_OK,ZongHeTotalPrice_OK,
   LaborUnitPrice_OK,MaterialUnitPrice_OK,MachineUnitPrice_OK,OverheadUnitPrice_OK,Profit_OK,zgj_OK)
   VALUES('B1','T1','投标单位一','U1','土建','010101001001','平整场地','一类土','m2',90,10,950,1,0,90,10,950,2,2,2,2,2,0);
--- 费用汇总：分部分项 900（清单合计 950）
+-- 费用汇总：分部分项 900（清单合计 950）；工程总造价 1800 与两个单项工程 1000、800
 INSERT INTO PingBiao_TB_FywjMx(BiaoDuanGuid,DanWeiGuid,DanWeiGCNo,fyxlb,Je_OK,zgj_OK) VALUES('B1','T1','U1','1',900,0),('B1','T1','U1','6',900,0);
+INSERT INTO PingBiao_TouBiao_DetailBaoJia(BiaoDuanGuid,DanWeiGuid,DanWeiGCNo,OrderNum,TouBiaoTotal) VALUES('B1','T1','',0,1800),('B1','T1','D1',1,1000),('B1','T1','D2',1,800);
 INSERT INTO PingBiao_TB_QdFb(BiaoDuanGuid,DanWeiGuid,DanWeiGCNO,lb,Xh,Mc,Je,Row_ID) VALUES('B1','T1','U1','1','1','第100章合计',950,1);
 -- 其他项目：招标 100，投标 90
 INSERT INTO PingBiao_ZB_OtherItem(BiaoDuanGuid,DanWeiGCNo,DanWeiGCName,OrderNum,OtherItemName,OtherItemType,TotalPrice,Row_ID) VALUES('B1','U1','土建','1','暂列金额','1',100,1);
@@ -25,9 +26,9 @@ INSERT INTO PingBiao_ZB_MeasureItem(BiaoDuanGuid,DANWEIGCNO,DanWeiGCName,OrderNu
 -- 暂列金额明细：招标 100，投标 80
 INSERT INTO PingBiao_ZB_ZanLieJEMX(BiaoDuanGuid,DanWeiGCNo,DanWeiGCName,Xh,Mc,Dw,ZdJe) VALUES('B1','U1','土建','1','暂列金额','项',100);
 INSERT INTO PingBiao_TB_ZanLieJEMX(BiaoDuanGuid,DanWeiGuid,DanWeiGCNo,DanWeiGCName,Xh,Mc,Mc_OK,Dw,Dw_OK,ZdJe,ZdJe_OK) VALUES('B1','T1','U1','土建','1','暂列金额','暂列金额','项','项',80,80);
--- 计日工：招标数量 10，投标 8
+-- 计日工：招标数量 10，投标 8；投标合价 750 已改正为 800
 INSERT INTO PingBiao_ZB_JiRiGMX(BiaoDuanGuid,DanWeiGCNo,DanWeiGCName,Xh,Mc,Dw,ZdSl,Zhdj,Zhhj) VALUES('B1','U1','土建','1','普工','工日',10,0,0);
-INSERT INTO PingBiao_TB_JiRiGMX(BiaoDuanGuid,DanWeiGuid,DanWeiGCNo,DanWeiGCName,Xh,Mc,Mc_OK,Dw,ZdSl,ZdSl_OK,Zhdj,Zhdj_OK,Zhhj,Zhhj_OK) VALUES('B1','T1','U1','土建','1','普工','普工','工日',8,8,100,100,800,800);
+INSERT INTO PingBiao_TB_JiRiGMX(BiaoDuanGuid,DanWeiGuid,DanWeiGCNo,DanWeiGCName,Xh,Mc,Mc_OK,Dw,ZdSl,ZdSl_OK,Zhdj,Zhdj_OK,Zhhj,Zhhj_OK) VALUES('B1','T1','U1','土建','1','普工','普工','工日',8,8,100,100,750,800);
 -- 专业工程暂估价、材料暂估价、发包人供应材料：只有招标
 INSERT INTO PingBiao_ZB_ZhuanYeGCZGJ(BiaoDuanGuid,DanWeiGCNo,DanWeiGCName,Xh,Mc,Gcnr,Je) VALUES('B1','U1','土建','1','幕墙','幕墙工程',50);
 INSERT INTO PingBiao_ZB_CaiLiaoZGMX(BiaoDuanGuid,DanWeiGCNO,DanWeiGCName,Xh,Clbh,RcjId,Mc,Ggxh,Dw,Sl,Dj,Hj) VALUES('B1','U1','土建','1','C001','R1','钢筋','HRB400','t',1,4000,4000);

@@ -91,6 +91,8 @@ namespace GarteRel.Tests
             Assert.Equal(50.0, (double)m_Fixture.Rows("1", "PingBiao_Eval_MathErrors", "ErrorType='4'").Single()["TiaoZhengPrice"]);
             //投标函报价 990 与开标价 1000 不符
             Assert.Equal(10.0, (double)m_Fixture.Rows("1", "PingBiao_Eval_MathErrors", "ErrorType='26'").Single()["TiaoZhengPrice"]);
+            //工程总造价取合计行（不取单项工程行），计日工按改正后的合价比较
+            Assert.Empty(m_Fixture.Rows("1", "PingBiao_Eval_MathErrors", "ErrorType in ('10','18')"));
         }
 
         [Fact]
@@ -127,6 +129,7 @@ namespace GarteRel.Tests
             Assert.DoesNotContain("出错", m_Fixture.Messages[pt]);
             Assert.Equal("7", m_Fixture.Rows(pt, "PingBiao_Eval_QingDanAccordCheck", "QingDanNO='010101001001'").Single()["ErrorType"]);
             Assert.Equal(2, m_Fixture.Rows(pt, "PingBiao_Eval_MeasureAccordCheck", "TiaoZhengType='801'").Length);
+            Assert.Empty(m_Fixture.Rows(pt, "PingBiao_Eval_MathErrors", "ErrorType='10'"));
         }
 
         [Fact]

@@ -38,6 +38,8 @@ namespace GarteRel.Tests
             DirectoryOpi.Copy(src, Path.Combine(dir, "dst"));
             Assert.True(FileOpi.Exists(Path.Combine(dir, "dst", "src", "a.txt")));
             Assert.True(FileOpi.Instance.Copy(Path.Combine(src, "a.txt"), Path.Combine(dir, "b.txt")));
+            //不覆盖时已有的文件保留
+            Assert.Throws<IOException>(() => FileOpi.Instance.Copy(Path.Combine(src, "a.txt"), Path.Combine(dir, "b.txt")));
             Assert.True(FileOpi.Move(Path.Combine(dir, "b.txt"), Path.Combine(dir, "c.txt")));
             Assert.False(FileOpi.Move(Path.Combine(dir, "b.txt"), Path.Combine(dir, "c.txt")));
             Assert.Equal(Path.Combine(dir, "c(1).txt"), FileOpi.GetAvailableFileName(Path.Combine(dir, "c.txt")));
