@@ -154,7 +154,7 @@ namespace Alvorio.PingBiao.QingBiao
         /// </summary>
         /// <param name="value"></param>
         /// <returns></returns>
-        public static bool IsDBNullOrEmpty(object value)
+        public static bool IsNotDBNullOrEmpty(object value)
         {
             return value != null && !Convert.IsDBNull(value) && !string.IsNullOrEmpty(value.ToString());
         }

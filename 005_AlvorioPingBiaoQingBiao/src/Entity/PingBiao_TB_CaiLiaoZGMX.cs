@@ -465,15 +465,15 @@ namespace Alvorio.PingBiao.QingBiao.Entity
                     {
                       entity.Dw=Convert.ToString(dataReader["Dw"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(dataReader["Sl"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dataReader["Sl"]))
                     {
                       entity.Sl=Convert.ToDecimal(dataReader["Sl"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(dataReader["Dj"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dataReader["Dj"]))
                     {
                       entity.Dj=Convert.ToDecimal(dataReader["Dj"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(dataReader["Hj"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dataReader["Hj"]))
                     {
                       entity.Hj=Convert.ToDecimal(dataReader["Hj"]);
                     }
@@ -506,7 +506,7 @@ namespace Alvorio.PingBiao.QingBiao.Entity
                     {
                       entity.DanWeiGCName=Convert.ToString(dataReader["DanWeiGCName"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(dataReader["Hj_OK"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dataReader["Hj_OK"]))
                     {
                       entity.Hj_OK=Convert.ToDecimal(dataReader["Hj_OK"]);
                     }
@@ -542,7 +542,7 @@ namespace Alvorio.PingBiao.QingBiao.Entity
                     {
                       entity.Dw_OK=Convert.ToString(dataReader["Dw_OK"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(dataReader["Dj_OK"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dataReader["Dj_OK"]))
                     {
                       entity.Dj_OK=Convert.ToDecimal(dataReader["Dj_OK"]);
                     }
@@ -594,15 +594,15 @@ namespace Alvorio.PingBiao.QingBiao.Entity
                     {
                         entity.Dw = Convert.ToString(dataReader["Dw"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(dataReader["Sl"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dataReader["Sl"]))
                     {
                         entity.Sl = Convert.ToDecimal(dataReader["Sl"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(dataReader["Dj"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dataReader["Dj"]))
                     {
                         entity.Dj = Convert.ToDecimal(dataReader["Dj"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(dataReader["Hj"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dataReader["Hj"]))
                     {
                         entity.Hj = Convert.ToDecimal(dataReader["Hj"]);
                     }
@@ -638,7 +638,7 @@ namespace Alvorio.PingBiao.QingBiao.Entity
                     {
                         entity.DanWeiGCName = Convert.ToString(dataReader["DanWeiGCName"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(dataReader["Hj_OK"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dataReader["Hj_OK"]))
                     {
                         entity.Hj_OK = Convert.ToDecimal(dataReader["Hj_OK"]);
                     }
@@ -674,7 +674,7 @@ namespace Alvorio.PingBiao.QingBiao.Entity
                     {
                         entity.Dw_OK = Convert.ToString(dataReader["Dw_OK"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(dataReader["Dj_OK"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dataReader["Dj_OK"]))
                     {
                         entity.Dj_OK = Convert.ToDecimal(dataReader["Dj_OK"]);
                     }
@@ -740,15 +740,15 @@ namespace Alvorio.PingBiao.QingBiao.Entity
                     {
                         entity.Dw = Convert.ToString(dataReader["Dw"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(dataReader["Sl"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dataReader["Sl"]))
                     {
                         entity.Sl = Convert.ToDecimal(dataReader["Sl"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(dataReader["Dj"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dataReader["Dj"]))
                     {
                         entity.Dj = Convert.ToDecimal(dataReader["Dj"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(dataReader["Hj"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dataReader["Hj"]))
                     {
                         entity.Hj = Convert.ToDecimal(dataReader["Hj"]);
                     }
@@ -781,7 +781,7 @@ namespace Alvorio.PingBiao.QingBiao.Entity
                     {
                         entity.DanWeiGCName = Convert.ToString(dataReader["DanWeiGCName"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(dataReader["Hj_OK"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dataReader["Hj_OK"]))
                     {
                         entity.Hj_OK = Convert.ToDecimal(dataReader["Hj_OK"]);
                     }
@@ -817,7 +817,7 @@ namespace Alvorio.PingBiao.QingBiao.Entity
                     {
                         entity.Dw_OK = Convert.ToString(dataReader["Dw_OK"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(dataReader["Dj_OK"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dataReader["Dj_OK"]))
                     {
                         entity.Dj_OK = Convert.ToDecimal(dataReader["Dj_OK"]);
                     }

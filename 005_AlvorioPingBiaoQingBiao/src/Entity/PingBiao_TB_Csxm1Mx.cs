@@ -212,17 +212,17 @@ namespace Alvorio.PingBiao.QingBiao.Entity
                     if (!Convert.IsDBNull(dr["DuoQueX"])) { item.DuoQueX = Convert.ToString(dr["DuoQueX"]); }
                     if (!Convert.IsDBNull(dr["GCType"])) { item.GCType = Convert.ToString(dr["GCType"]); }
                     if (!Convert.IsDBNull(dr["Mc_OK"])) { item.Mc_OK = Convert.ToString(dr["Mc_OK"]); }
-                    if (ComFunction.IsDBNullOrEmpty(dr["Je_OK"])) { item.Je_OK = Convert.ToDecimal(dr["Je_OK"]); }
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["Je_OK"])) { item.Je_OK = Convert.ToDecimal(dr["Je_OK"]); }
                     if (!Convert.IsDBNull(dr["ISValidCheckTZ"])) { item.ISValidCheckTZ = Convert.ToString(dr["ISValidCheckTZ"]); }
                     if (!Convert.IsDBNull(dr["Jsjc"])) { item.Jsjc = Convert.ToString(dr["Jsjc"]); }
-                    if (ComFunction.IsDBNullOrEmpty(dr["Fl"])) { item.Fl = Convert.ToDecimal(dr["Fl"]); }
-                    if (ComFunction.IsDBNullOrEmpty(dr["Je"])) { item.Je = Convert.ToDecimal(dr["Je"]); }
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["Fl"])) { item.Fl = Convert.ToDecimal(dr["Fl"]); }
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["Je"])) { item.Je = Convert.ToDecimal(dr["Je"]); }
                     if (!Convert.IsDBNull(dr["Xmlb"])) { item.Xmlb = Convert.ToString(dr["Xmlb"]); }
                     if (!Convert.IsDBNull(dr["DANWEIGCNO"])) { item.DANWEIGCNO = Convert.ToString(dr["DANWEIGCNO"]); }
                     if (!Convert.IsDBNull(dr["DanWeiGCName"])) { item.DanWeiGCName = Convert.ToString(dr["DanWeiGCName"]); }
                     if (!Convert.IsDBNull(dr["Xh"])) { item.Xh = Convert.ToString(dr["Xh"]); }
                     if (!Convert.IsDBNull(dr["Mc"])) { item.Mc = Convert.ToString(dr["Mc"]); }
-                    if (ComFunction.IsDBNullOrEmpty(dr["Js"])) { item.Js = Convert.ToDecimal(dr["Js"]); }
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["Js"])) { item.Js = Convert.ToDecimal(dr["Js"]); }
                     if (!Convert.IsDBNull(dr["DanWeiName"])) { item.DanWeiName = Convert.ToString(dr["DanWeiName"]); }
                     if (!Convert.IsDBNull(dr["DanWeiGuid"])) { item.DanWeiGuid = Convert.ToString(dr["DanWeiGuid"]); }
 
@@ -278,17 +278,17 @@ namespace Alvorio.PingBiao.QingBiao.Entity
                     if (!Convert.IsDBNull(dr["DuoQueX"])) { item.DuoQueX = Convert.ToString(dr["DuoQueX"]); }
                     if (!Convert.IsDBNull(dr["GCType"])) { item.GCType = Convert.ToString(dr["GCType"]); }
                     if (!Convert.IsDBNull(dr["Mc_OK"])) { item.Mc_OK = Convert.ToString(dr["Mc_OK"]); }
-                    if (ComFunction.IsDBNullOrEmpty(dr["Je_OK"])) { item.Je_OK = Convert.ToDecimal(dr["Je_OK"]); }
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["Je_OK"])) { item.Je_OK = Convert.ToDecimal(dr["Je_OK"]); }
                     if (!Convert.IsDBNull(dr["ISValidCheckTZ"])) { item.ISValidCheckTZ = Convert.ToString(dr["ISValidCheckTZ"]); }
                     if (!Convert.IsDBNull(dr["Jsjc"])) { item.Jsjc = Convert.ToString(dr["Jsjc"]); }
-                    if (ComFunction.IsDBNullOrEmpty(dr["Fl"])) { item.Fl = Convert.ToDecimal(dr["Fl"]); }
-                    if (ComFunction.IsDBNullOrEmpty(dr["Je"])) { item.Je = Convert.ToDecimal(dr["Je"]); }
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["Fl"])) { item.Fl = Convert.ToDecimal(dr["Fl"]); }
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["Je"])) { item.Je = Convert.ToDecimal(dr["Je"]); }
                     if (!Convert.IsDBNull(dr["Xmlb"])) { item.Xmlb = Convert.ToString(dr["Xmlb"]); }
                     if (!Convert.IsDBNull(dr["DANWEIGCNO"])) { item.DANWEIGCNO = Convert.ToString(dr["DANWEIGCNO"]); }
                     if (!Convert.IsDBNull(dr["DanWeiGCName"])) { item.DanWeiGCName = Convert.ToString(dr["DanWeiGCName"]); }
                     if (!Convert.IsDBNull(dr["Xh"])) { item.Xh = Convert.ToString(dr["Xh"]); }
                     if (!Convert.IsDBNull(dr["Mc"])) { item.Mc = Convert.ToString(dr["Mc"]); }
-                    if (ComFunction.IsDBNullOrEmpty(dr["Js"])) { item.Js = Convert.ToDecimal(dr["Js"]); }
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["Js"])) { item.Js = Convert.ToDecimal(dr["Js"]); }
                     if (!Convert.IsDBNull(dr["DanWeiName"])) { item.DanWeiName = Convert.ToString(dr["DanWeiName"]); }
                     if (!Convert.IsDBNull(dr["DanWeiGuid"])) { item.DanWeiGuid = Convert.ToString(dr["DanWeiGuid"]); }
 

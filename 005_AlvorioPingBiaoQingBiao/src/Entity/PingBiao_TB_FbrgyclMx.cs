@@ -370,19 +370,19 @@ namespace Alvorio.PingBiao.QingBiao.Entity
                         model.Dw = Convert.ToString(dr["Dw"]);
                     }
 
-                    if (ComFunction.IsDBNullOrEmpty(dr["Sl"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["Sl"]))
                     {
                         model.Sl = Convert.ToDecimal(dr["Sl"]);
                     }
 
 
-                    if (ComFunction.IsDBNullOrEmpty(dr["Dj"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["Dj"]))
                     {
                         model.Dj = Convert.ToDecimal(dr["Dj"]);
                     }
 
 
-                    if (ComFunction.IsDBNullOrEmpty(dr["Hj"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["Hj"]))
                     {
                         model.Hj = Convert.ToDecimal(dr["Hj"]);
                     }
@@ -410,7 +410,7 @@ namespace Alvorio.PingBiao.QingBiao.Entity
                     {
                         model.Dw_OK = Convert.ToString(dr["Dw_OK"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(dr["Dj_OK"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["Dj_OK"]))
                     {
                         model.Dj_OK = Convert.ToDecimal(dr["Dj_OK"]);
                     }
@@ -510,19 +510,19 @@ namespace Alvorio.PingBiao.QingBiao.Entity
                         model.Dw = Convert.ToString(dr["Dw"]);
                     }
 
-                    if (ComFunction.IsDBNullOrEmpty(dr["Sl"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["Sl"]))
                     {
                         model.Sl = Convert.ToDecimal(dr["Sl"]);
                     }
 
 
-                    if (ComFunction.IsDBNullOrEmpty(dr["Dj"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["Dj"]))
                     {
                         model.Dj = Convert.ToDecimal(dr["Dj"]);
                     }
 
 
-                    if (ComFunction.IsDBNullOrEmpty(dr["Hj"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["Hj"]))
                     {
                         model.Hj = Convert.ToDecimal(dr["Hj"]);
                     }
@@ -550,7 +550,7 @@ namespace Alvorio.PingBiao.QingBiao.Entity
                     {
                         model.Dw_OK = Convert.ToString(dr["Dw_OK"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(dr["Dj_OK"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["Dj_OK"]))
                     {
                         model.Dj_OK = Convert.ToDecimal(dr["Dj_OK"]);
                     }
@@ -661,19 +661,19 @@ namespace Alvorio.PingBiao.QingBiao.Entity
                         model.Dw = Convert.ToString(dr["Dw"]);
                     }
 
-                    if (ComFunction.IsDBNullOrEmpty(dr["Sl"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["Sl"]))
                     {
                         model.Sl = Convert.ToDecimal(dr["Sl"]);
                     }
 
 
-                    if (ComFunction.IsDBNullOrEmpty(dr["Dj"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["Dj"]))
                     {
                         model.Dj = Convert.ToDecimal(dr["Dj"]);
                     }
 
 
-                    if (ComFunction.IsDBNullOrEmpty(dr["Hj"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["Hj"]))
                     {
                         model.Hj = Convert.ToDecimal(dr["Hj"]);
                     }
@@ -698,7 +698,7 @@ namespace Alvorio.PingBiao.QingBiao.Entity
                     {
                         model.Dw_OK = Convert.ToString(dr["Dw_OK"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(dr["Dj_OK"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["Dj_OK"]))
                     {
                         model.Dj_OK = Convert.ToDecimal(dr["Dj_OK"]);
                     }

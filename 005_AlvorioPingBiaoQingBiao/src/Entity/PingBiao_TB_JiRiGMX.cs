@@ -302,17 +302,17 @@ namespace Alvorio.PingBiao.QingBiao.Entity
                         BiaoDuanJiRiGCLMingXiQD.Dw = Convert.ToString(dr["Dw"]);
                     }
 
-                    if (ComFunction.IsDBNullOrEmpty(dr["ZdSl"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["ZdSl"]))
                     {
                         BiaoDuanJiRiGCLMingXiQD.ZdSl = Convert.ToDecimal(dr["ZdSl"]);
                     }
 
-                    if (ComFunction.IsDBNullOrEmpty(dr["Zhdj"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["Zhdj"]))
                     {
                         BiaoDuanJiRiGCLMingXiQD.Zhdj = Convert.ToDecimal(dr["Zhdj"]);
                     }
 
-                    if (ComFunction.IsDBNullOrEmpty(dr["Zhhj"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["Zhhj"]))
                     {
                         BiaoDuanJiRiGCLMingXiQD.Zhhj = Convert.ToDecimal(dr["Zhhj"]);
                     }
@@ -358,17 +358,17 @@ namespace Alvorio.PingBiao.QingBiao.Entity
                         BiaoDuanJiRiGCLMingXiQD.Mc_OK = Convert.ToString(dr["Mc_OK"]);
                     }
 
-                    if (ComFunction.IsDBNullOrEmpty(dr["ZdSl_OK"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["ZdSl_OK"]))
                     {
                         BiaoDuanJiRiGCLMingXiQD.ZdSl_OK = Convert.ToDecimal(dr["ZdSl_OK"]);
                     }
 
-                    if (ComFunction.IsDBNullOrEmpty(dr["Zhdj_OK"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["Zhdj_OK"]))
                     {
                         BiaoDuanJiRiGCLMingXiQD.Zhdj_OK = Convert.ToDecimal(dr["Zhdj_OK"]);
                     }
 
-                    if (ComFunction.IsDBNullOrEmpty(dr["Zhhj_OK"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["Zhhj_OK"]))
                     {
                         BiaoDuanJiRiGCLMingXiQD.Zhhj_OK = Convert.ToDecimal(dr["Zhhj_OK"]);
                     }
@@ -427,17 +427,17 @@ namespace Alvorio.PingBiao.QingBiao.Entity
                         BiaoDuanJiRiGCLMingXiQD.Dw = Convert.ToString(dr["Dw"]);
                     }
 
-                    if (ComFunction.IsDBNullOrEmpty(dr["ZdSl"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["ZdSl"]))
                     {
                         BiaoDuanJiRiGCLMingXiQD.ZdSl = Convert.ToDecimal(dr["ZdSl"]);
                     }
 
-                    if (ComFunction.IsDBNullOrEmpty(dr["Zhdj"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["Zhdj"]))
                     {
                         BiaoDuanJiRiGCLMingXiQD.Zhdj = Convert.ToDecimal(dr["Zhdj"]);
                     }
 
-                    if (ComFunction.IsDBNullOrEmpty(dr["Zhhj"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["Zhhj"]))
                     {
                         BiaoDuanJiRiGCLMingXiQD.Zhhj = Convert.ToDecimal(dr["Zhhj"]);
                     }
@@ -483,17 +483,17 @@ namespace Alvorio.PingBiao.QingBiao.Entity
                         BiaoDuanJiRiGCLMingXiQD.Mc_OK = Convert.ToString(dr["Mc_OK"]);
                     }
 
-                    if (ComFunction.IsDBNullOrEmpty(dr["ZdSl_OK"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["ZdSl_OK"]))
                     {
                         BiaoDuanJiRiGCLMingXiQD.ZdSl_OK = Convert.ToDecimal(dr["ZdSl_OK"]);
                     }
 
-                    if (ComFunction.IsDBNullOrEmpty(dr["Zhdj_OK"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["Zhdj_OK"]))
                     {
                         BiaoDuanJiRiGCLMingXiQD.Zhdj_OK = Convert.ToDecimal(dr["Zhdj_OK"]);
                     }
 
-                    if (ComFunction.IsDBNullOrEmpty(dr["Zhhj_OK"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["Zhhj_OK"]))
                     {
                         BiaoDuanJiRiGCLMingXiQD.Zhhj_OK = Convert.ToDecimal(dr["Zhhj_OK"]);
                     }

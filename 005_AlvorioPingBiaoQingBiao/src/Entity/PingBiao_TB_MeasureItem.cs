@@ -367,39 +367,39 @@ namespace Alvorio.PingBiao.QingBiao.Entity
                     {
                         model.Unit = Convert.ToString(idr["Unit"]);
                     }  
-                    if (ComFunction.IsDBNullOrEmpty(idr["Quantity"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(idr["Quantity"]))
                     {
                         model.Quantity = Convert.ToDecimal(idr["Quantity"]);
                     }  
-                    if (ComFunction.IsDBNullOrEmpty(idr["ZongHeUnitPrice"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(idr["ZongHeUnitPrice"]))
                     {
                         model.ZongHeUnitPrice = Convert.ToDecimal(idr["ZongHeUnitPrice"]);
                     }  
-                    if (ComFunction.IsDBNullOrEmpty(idr["LaborUnitPrice"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(idr["LaborUnitPrice"]))
                     {
                         model.LaborUnitPrice = Convert.ToDecimal(idr["LaborUnitPrice"]);
                     }  
-                    if (ComFunction.IsDBNullOrEmpty(idr["MaterialUnitPrice"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(idr["MaterialUnitPrice"]))
                     {
                         model.MaterialUnitPrice = Convert.ToDecimal(idr["MaterialUnitPrice"]);
                     }  
-                    if (ComFunction.IsDBNullOrEmpty(idr["MachineUnitPrice"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(idr["MachineUnitPrice"]))
                     {
                         model.MachineUnitPrice = Convert.ToDecimal(idr["MachineUnitPrice"]);
                     }  
-                    if (ComFunction.IsDBNullOrEmpty(idr["OverheadUnitPrice"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(idr["OverheadUnitPrice"]))
                     {
                         model.OverheadUnitPrice = Convert.ToDecimal(idr["OverheadUnitPrice"]);
                     }  
-                    if (ComFunction.IsDBNullOrEmpty(idr["Profit"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(idr["Profit"]))
                     {
                         model.Profit = Convert.ToDecimal(idr["Profit"]);
                     }  
-                    if (ComFunction.IsDBNullOrEmpty(idr["RiskUnitPrice"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(idr["RiskUnitPrice"]))
                     {
                         model.RiskUnitPrice = Convert.ToDecimal(idr["RiskUnitPrice"]);
                     }  
-                    if (ComFunction.IsDBNullOrEmpty(idr["ZongHeTotalPrice"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(idr["ZongHeTotalPrice"]))
                     {
                         model.ZongHeTotalPrice = Convert.ToDecimal(idr["ZongHeTotalPrice"]);
                     }  
@@ -419,11 +419,11 @@ namespace Alvorio.PingBiao.QingBiao.Entity
                     {
                         model.DanWeiName = Convert.ToString(idr["DanWeiName"]);
                     }  
-                    if (ComFunction.IsDBNullOrEmpty(idr["QuFeiJS"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(idr["QuFeiJS"]))
                     {
                         model.QuFeiJS = Convert.ToDecimal(idr["QuFeiJS"]);
                     }  
-                    if (ComFunction.IsDBNullOrEmpty(idr["FeiLv"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(idr["FeiLv"]))
                     {
                         model.FeiLv = Convert.ToDecimal(idr["FeiLv"]);
                     }  
@@ -431,11 +431,11 @@ namespace Alvorio.PingBiao.QingBiao.Entity
                     {
                         model.Gcnr = Convert.ToString(idr["Gcnr"]);
                     }   
-                    if (ComFunction.IsDBNullOrEmpty(idr["Zcf"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(idr["Zcf"]))
                     {
                         model.Zcf = Convert.ToDecimal(idr["Zcf"]);
                     }  
-                    if (ComFunction.IsDBNullOrEmpty(idr["Fcf"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(idr["Fcf"]))
                     {
                         model.Fcf = Convert.ToDecimal(idr["Fcf"]);
                     }  
@@ -447,11 +447,11 @@ namespace Alvorio.PingBiao.QingBiao.Entity
                     {
                         model.MeasureItemName = Convert.ToString(idr["MeasureItemName"]);
                     }  
-                    if (ComFunction.IsDBNullOrEmpty(idr["Zgj"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(idr["Zgj"]))
                     {
                         model.Zgj = Convert.ToDecimal(idr["Zgj"]);
                     }  
-                    if (ComFunction.IsDBNullOrEmpty(idr["Zgr"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(idr["Zgr"]))
                     {
                         model.Zgr = Convert.ToDecimal(idr["Zgr"]);
                     }  
@@ -463,11 +463,11 @@ namespace Alvorio.PingBiao.QingBiao.Entity
                     {
                         model.ISBiaoDi = Convert.ToString(idr["ISBiaoDi"]);
                     }  
-                    if (ComFunction.IsDBNullOrEmpty(idr["ZongHeUnitPrice_OK"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(idr["ZongHeUnitPrice_OK"]))
                     {
                         model.ZongHeUnitPrice_OK = Convert.ToDecimal(idr["ZongHeUnitPrice_OK"]);
                     }  
-                    if (ComFunction.IsDBNullOrEmpty(idr["ZongHeTotalPrice_OK"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(idr["ZongHeTotalPrice_OK"]))
                     {
                         model.ZongHeTotalPrice_OK = Convert.ToDecimal(idr["ZongHeTotalPrice_OK"]);
                     }  
@@ -555,39 +555,39 @@ namespace Alvorio.PingBiao.QingBiao.Entity
                       {
                           model.Unit = Convert.ToString(idr["Unit"]);
                       }
-                      if (ComFunction.IsDBNullOrEmpty(idr["Quantity"]))
+                      if (ComFunction.IsNotDBNullOrEmpty(idr["Quantity"]))
                       {
                           model.Quantity = Convert.ToDecimal(idr["Quantity"]);
                       }
-                      if (ComFunction.IsDBNullOrEmpty(idr["ZongHeUnitPrice"]))
+                      if (ComFunction.IsNotDBNullOrEmpty(idr["ZongHeUnitPrice"]))
                       {
                           model.ZongHeUnitPrice = Convert.ToDecimal(idr["ZongHeUnitPrice"]);
                       }
-                      if (ComFunction.IsDBNullOrEmpty(idr["LaborUnitPrice"]))
+                      if (ComFunction.IsNotDBNullOrEmpty(idr["LaborUnitPrice"]))
                       {
                           model.LaborUnitPrice = Convert.ToDecimal(idr["LaborUnitPrice"]);
                       }
-                      if (ComFunction.IsDBNullOrEmpty(idr["MaterialUnitPrice"]))
+                      if (ComFunction.IsNotDBNullOrEmpty(idr["MaterialUnitPrice"]))
                       {
                           model.MaterialUnitPrice = Convert.ToDecimal(idr["MaterialUnitPrice"]);
                       }
-                      if (ComFunction.IsDBNullOrEmpty(idr["MachineUnitPrice"]))
+                      if (ComFunction.IsNotDBNullOrEmpty(idr["MachineUnitPrice"]))
                       {
                           model.MachineUnitPrice = Convert.ToDecimal(idr["MachineUnitPrice"]);
                       }
-                      if (ComFunction.IsDBNullOrEmpty(idr["OverheadUnitPrice"]))
+                      if (ComFunction.IsNotDBNullOrEmpty(idr["OverheadUnitPrice"]))
                       {
                           model.OverheadUnitPrice = Convert.ToDecimal(idr["OverheadUnitPrice"]);
                       }
-                      if (ComFunction.IsDBNullOrEmpty(idr["Profit"]))
+                      if (ComFunction.IsNotDBNullOrEmpty(idr["Profit"]))
                       {
                           model.Profit = Convert.ToDecimal(idr["Profit"]);
                       }
-                      if (ComFunction.IsDBNullOrEmpty(idr["RiskUnitPrice"]))
+                      if (ComFunction.IsNotDBNullOrEmpty(idr["RiskUnitPrice"]))
                       {
                           model.RiskUnitPrice = Convert.ToDecimal(idr["RiskUnitPrice"]);
                       }
-                      if (ComFunction.IsDBNullOrEmpty(idr["ZongHeTotalPrice"]))
+                      if (ComFunction.IsNotDBNullOrEmpty(idr["ZongHeTotalPrice"]))
                       {
                           model.ZongHeTotalPrice = Convert.ToDecimal(idr["ZongHeTotalPrice"]);
                       }
@@ -607,11 +607,11 @@ namespace Alvorio.PingBiao.QingBiao.Entity
                       {
                           model.DanWeiName = Convert.ToString(idr["DanWeiName"]);
                       }
-                      if (ComFunction.IsDBNullOrEmpty(idr["QuFeiJS"]))
+                      if (ComFunction.IsNotDBNullOrEmpty(idr["QuFeiJS"]))
                       {
                           model.QuFeiJS = Convert.ToDecimal(idr["QuFeiJS"]);
                       }
-                      if (ComFunction.IsDBNullOrEmpty(idr["FeiLv"]))
+                      if (ComFunction.IsNotDBNullOrEmpty(idr["FeiLv"]))
                       {
                           model.FeiLv = Convert.ToDecimal(idr["FeiLv"]);
                       }
@@ -619,11 +619,11 @@ namespace Alvorio.PingBiao.QingBiao.Entity
                       {
                           model.Gcnr = Convert.ToString(idr["Gcnr"]);
                       }
-                      if (ComFunction.IsDBNullOrEmpty(idr["Zcf"]))
+                      if (ComFunction.IsNotDBNullOrEmpty(idr["Zcf"]))
                       {
                           model.Zcf = Convert.ToDecimal(idr["Zcf"]);
                       }
-                      if (ComFunction.IsDBNullOrEmpty(idr["Fcf"]))
+                      if (ComFunction.IsNotDBNullOrEmpty(idr["Fcf"]))
                       {
                           model.Fcf = Convert.ToDecimal(idr["Fcf"]);
                       }
@@ -635,11 +635,11 @@ namespace Alvorio.PingBiao.QingBiao.Entity
                       {
                           model.MeasureItemName = Convert.ToString(idr["MeasureItemName"]);
                       }
-                      if (ComFunction.IsDBNullOrEmpty(idr["Zgj"]))
+                      if (ComFunction.IsNotDBNullOrEmpty(idr["Zgj"]))
                       {
                           model.Zgj = Convert.ToDecimal(idr["Zgj"]);
                       }
-                      if (ComFunction.IsDBNullOrEmpty(idr["Zgr"]))
+                      if (ComFunction.IsNotDBNullOrEmpty(idr["Zgr"]))
                       {
                           model.Zgr = Convert.ToDecimal(idr["Zgr"]);
                       }
@@ -651,11 +651,11 @@ namespace Alvorio.PingBiao.QingBiao.Entity
                       {
                           model.ISBiaoDi = Convert.ToString(idr["ISBiaoDi"]);
                       }
-                      if (ComFunction.IsDBNullOrEmpty(idr["ZongHeUnitPrice_OK"]))
+                      if (ComFunction.IsNotDBNullOrEmpty(idr["ZongHeUnitPrice_OK"]))
                       {
                           model.ZongHeUnitPrice_OK = Convert.ToDecimal(idr["ZongHeUnitPrice_OK"]);
                       }
-                      if (ComFunction.IsDBNullOrEmpty(idr["ZongHeTotalPrice_OK"]))
+                      if (ComFunction.IsNotDBNullOrEmpty(idr["ZongHeTotalPrice_OK"]))
                       {
                           model.ZongHeTotalPrice_OK = Convert.ToDecimal(idr["ZongHeTotalPrice_OK"]);
                       }

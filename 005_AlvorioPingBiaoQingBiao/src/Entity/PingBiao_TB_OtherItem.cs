@@ -382,7 +382,7 @@ namespace Alvorio.PingBiao.QingBiao.Entity
                     {
                         tmpOtherItem.OtherItemType = Convert.ToString(rdr["OtherItemType"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(rdr["TotalPrice"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(rdr["TotalPrice"]))
                     {
                         tmpOtherItem.TotalPrice = Convert.ToDecimal(rdr["TotalPrice"]);
                     }
@@ -406,7 +406,7 @@ namespace Alvorio.PingBiao.QingBiao.Entity
                     {
                         tmpOtherItem.DW = Convert.ToString(rdr["DW"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(rdr["TotalPrice_OK"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(rdr["TotalPrice_OK"]))
                     {
                         tmpOtherItem.TotalPrice_OK = Convert.ToDecimal(rdr["TotalPrice_OK"]);
                     }
@@ -467,7 +467,7 @@ namespace Alvorio.PingBiao.QingBiao.Entity
                     {
                         tmpOtherItem.OtherItemType = Convert.ToString(rdr["OtherItemType"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(rdr["TotalPrice"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(rdr["TotalPrice"]))
                     {
                         tmpOtherItem.TotalPrice = Convert.ToDecimal(rdr["TotalPrice"]);
                     }
@@ -491,7 +491,7 @@ namespace Alvorio.PingBiao.QingBiao.Entity
                     {
                         tmpOtherItem.DW = Convert.ToString(rdr["DW"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(rdr["TotalPrice_OK"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(rdr["TotalPrice_OK"]))
                     {
                         tmpOtherItem.TotalPrice_OK = Convert.ToDecimal(rdr["TotalPrice_OK"]);
                     }

@@ -280,11 +280,11 @@ namespace Alvorio.PingBiao.QingBiao.Entity
                     {
                         obj.Mc = Convert.ToString(reader["Mc"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(reader["ZongheTotalPrice"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(reader["ZongheTotalPrice"]))
                     {
                         obj.ZongheTotalPrice = Convert.ToDecimal(reader["ZongheTotalPrice"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(reader["ZongheUnitPrice"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(reader["ZongheUnitPrice"]))
                     {
                         obj.ZongheUnitPrice = Convert.ToDecimal(reader["ZongheUnitPrice"]);
                     }
@@ -304,15 +304,15 @@ namespace Alvorio.PingBiao.QingBiao.Entity
                     {
                         obj.DanWeiGCName = Convert.ToString(reader["DanWeiGCName"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(reader["Je"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(reader["Je"]))
                     {
                         obj.Je = Convert.ToDecimal(reader["Je"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(reader["ZGJ"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(reader["ZGJ"]))
                     {
                         obj.ZGJ = Convert.ToDecimal(reader["ZGJ"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(reader["Quantity"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(reader["Quantity"]))
                     {
                         obj.Quantity = Convert.ToDecimal(reader["Quantity"]);
                     }
@@ -389,15 +389,15 @@ namespace Alvorio.PingBiao.QingBiao.Entity
                     {
                         obj.DanWeiGCName = Convert.ToString(reader["DanWeiGCName"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(reader["Je"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(reader["Je"]))
                     {
                         obj.Je = Convert.ToDecimal(reader["Je"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(reader["ZGJ"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(reader["ZGJ"]))
                     {
                         obj.ZGJ = Convert.ToDecimal(reader["ZGJ"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(reader["Quantity"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(reader["Quantity"]))
                     {
                         obj.Quantity = Convert.ToDecimal(reader["Quantity"]);
                     }

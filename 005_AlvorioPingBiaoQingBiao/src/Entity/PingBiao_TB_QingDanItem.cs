@@ -287,39 +287,39 @@ namespace Alvorio.PingBiao.QingBiao.Entity
                     {
                         model.Unit = Convert.ToString(dr["Unit"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(dr["Quantity"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["Quantity"]))
                     {
                         model.Quantity = Convert.ToDecimal(dr["Quantity"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(dr["ZongHeUnitPrice"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["ZongHeUnitPrice"]))
                     {
                         model.ZongHeUnitPrice = Convert.ToDecimal(dr["ZongHeUnitPrice"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(dr["LaborUnitPrice"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["LaborUnitPrice"]))
                     {
                         model.LaborUnitPrice = Convert.ToDecimal(dr["LaborUnitPrice"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(dr["MaterialUnitPrice"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["MaterialUnitPrice"]))
                     {
                         model.MaterialUnitPrice = Convert.ToDecimal(dr["MaterialUnitPrice"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(dr["MachineUnitPrice"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["MachineUnitPrice"]))
                     {
                         model.MachineUnitPrice = Convert.ToDecimal(dr["MachineUnitPrice"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(dr["OverheadUnitPrice"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["OverheadUnitPrice"]))
                     {
                         model.OverheadUnitPrice = Convert.ToDecimal(dr["OverheadUnitPrice"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(dr["Profit"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["Profit"]))
                     {
                         model.Profit = Convert.ToDecimal(dr["Profit"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(dr["RiskUnitPrice"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["RiskUnitPrice"]))
                     {
                         model.RiskUnitPrice = Convert.ToDecimal(dr["RiskUnitPrice"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(dr["ZongHeTotalPrice"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["ZongHeTotalPrice"]))
                     {
                         model.ZongHeTotalPrice = Convert.ToDecimal(dr["ZongHeTotalPrice"]);
                     }
@@ -348,15 +348,15 @@ namespace Alvorio.PingBiao.QingBiao.Entity
                     {
                         model.Jsgz = Convert.ToString(dr["Jsgz"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(dr["Zcf"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["Zcf"]))
                     {
                         model.Zcf = Convert.ToDecimal(dr["Zcf"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(dr["Fcf"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["Fcf"]))
                     {
                         model.Fcf = Convert.ToDecimal(dr["Fcf"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(dr["Zgr"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["Zgr"]))
                     {
                         model.Zgr = Convert.ToDecimal(dr["Zgr"]);
                     }
@@ -364,7 +364,7 @@ namespace Alvorio.PingBiao.QingBiao.Entity
                     {
                         model.Xh = Convert.ToString(dr["Xh"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(dr["Zgj"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["Zgj"]))
                     {
                         model.Zgj = Convert.ToDecimal(dr["Zgj"]);
                     }
@@ -432,39 +432,39 @@ namespace Alvorio.PingBiao.QingBiao.Entity
                     {
                         model.Unit = Convert.ToString(dr["Unit"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(dr["Quantity"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["Quantity"]))
                     {
                         model.Quantity = Convert.ToDecimal(dr["Quantity"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(dr["ZongHeUnitPrice"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["ZongHeUnitPrice"]))
                     {
                         model.ZongHeUnitPrice = Convert.ToDecimal(dr["ZongHeUnitPrice"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(dr["LaborUnitPrice"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["LaborUnitPrice"]))
                     {
                         model.LaborUnitPrice = Convert.ToDecimal(dr["LaborUnitPrice"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(dr["MaterialUnitPrice"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["MaterialUnitPrice"]))
                     {
                         model.MaterialUnitPrice = Convert.ToDecimal(dr["MaterialUnitPrice"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(dr["MachineUnitPrice"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["MachineUnitPrice"]))
                     {
                         model.MachineUnitPrice = Convert.ToDecimal(dr["MachineUnitPrice"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(dr["OverheadUnitPrice"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["OverheadUnitPrice"]))
                     {
                         model.OverheadUnitPrice = Convert.ToDecimal(dr["OverheadUnitPrice"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(dr["Profit"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["Profit"]))
                     {
                         model.Profit = Convert.ToDecimal(dr["Profit"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(dr["RiskUnitPrice"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["RiskUnitPrice"]))
                     {
                         model.RiskUnitPrice = Convert.ToDecimal(dr["RiskUnitPrice"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(dr["ZongHeTotalPrice"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["ZongHeTotalPrice"]))
                     {
                         model.ZongHeTotalPrice = Convert.ToDecimal(dr["ZongHeTotalPrice"]);
                     }
@@ -496,15 +496,15 @@ namespace Alvorio.PingBiao.QingBiao.Entity
                     {
                         model.Jsgz = Convert.ToString(dr["Jsgz"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(dr["Zcf"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["Zcf"]))
                     {
                         model.Zcf = Convert.ToDecimal(dr["Zcf"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(dr["Fcf"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["Fcf"]))
                     {
                         model.Fcf = Convert.ToDecimal(dr["Fcf"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(dr["Zgr"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["Zgr"]))
                     {
                         model.Zgr = Convert.ToDecimal(dr["Zgr"]);
                     }
@@ -512,7 +512,7 @@ namespace Alvorio.PingBiao.QingBiao.Entity
                     {
                         model.Xh = Convert.ToString(dr["Xh"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(dr["Zgj"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["Zgj"]))
                     {
                         model.Zgj = Convert.ToDecimal(dr["Zgj"]);
                     }

@@ -224,7 +224,7 @@ namespace Alvorio.PingBiao.QingBiao.Entity
                     {
                         item.Dw = Convert.ToString(dr["Dw"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(dr["ZdJe"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["ZdJe"]))
                     {
                         item.ZdJe = Convert.ToDecimal(dr["ZdJe"]);
                     }
@@ -252,7 +252,7 @@ namespace Alvorio.PingBiao.QingBiao.Entity
                     {
                         item.DanWeiGCName = Convert.ToString(dr["DanWeiGCName"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(dr["ZdJe_OK"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["ZdJe_OK"]))
                     {
                         item.ZdJe_OK = Convert.ToDecimal(dr["ZdJe_OK"]);
                     }
@@ -338,7 +338,7 @@ namespace Alvorio.PingBiao.QingBiao.Entity
                     {
                         item.Dw = Convert.ToString(dr["Dw"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(dr["ZdJe"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["ZdJe"]))
                     {
                         item.ZdJe = Convert.ToDecimal(dr["ZdJe"]);
                     }
@@ -363,7 +363,7 @@ namespace Alvorio.PingBiao.QingBiao.Entity
                     {
                         item.DanWeiGCName = Convert.ToString(dr["DanWeiGCName"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(dr["ZdJe_OK"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["ZdJe_OK"]))
                     {
                         item.ZdJe_OK = Convert.ToDecimal(dr["ZdJe_OK"]);
                     }

@@ -222,7 +222,7 @@ namespace Alvorio.PingBiao.QingBiao.Entity
                     {
                         model.Mc = Convert.ToString(dr["Mc"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(dr["Je"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["Je"]))
                     {
                         model.Je = Convert.ToDecimal(dr["Je"]);
                     }
@@ -341,7 +341,7 @@ namespace Alvorio.PingBiao.QingBiao.Entity
                     {
                         model.Mc = Convert.ToString(dr["Mc"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(dr["Je"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["Je"]))
                     {
                         model.Je = Convert.ToDecimal(dr["Je"]);
                     }

@@ -316,15 +316,15 @@ namespace Alvorio.PingBiao.QingBiao.Entity
                     {
                         info.Dw = Convert.ToString(dr["Dw"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(dr["Sl"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["Sl"]))
                     {
                         info.Sl = Convert.ToDecimal(dr["Sl"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(dr["Dj"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["Dj"]))
                     {
                         info.Dj = Convert.ToDecimal(dr["Dj"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(dr["Hj"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["Hj"]))
                     {
                         info.Hj = Convert.ToDecimal(dr["Hj"]);
                     }
@@ -395,15 +395,15 @@ namespace Alvorio.PingBiao.QingBiao.Entity
                     {
                         info.Dw = Convert.ToString(dr["Dw"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(dr["Sl"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["Sl"]))
                     {
                         info.Sl = Convert.ToDecimal(dr["Sl"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(dr["Dj"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["Dj"]))
                     {
                         info.Dj = Convert.ToDecimal(dr["Dj"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(dr["Hj"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["Hj"]))
                     {
                         info.Hj = Convert.ToDecimal(dr["Hj"]);
                     }

@@ -250,15 +250,15 @@ namespace Alvorio.PingBiao.QingBiao.Entity
                     {
                         info.Dw = Convert.ToString(dr["Dw"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(dr["ZdSl"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["ZdSl"]))
                     {
                         info.ZdSl = Convert.ToDecimal(dr["ZdSl"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(dr["Zhdj"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["Zhdj"]))
                     {
                         info.Zhdj = Convert.ToDecimal(dr["Zhdj"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(dr["Zhhj"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["Zhhj"]))
                     {
                         info.Zhhj = Convert.ToDecimal(dr["Zhhj"]);
                     }
@@ -338,15 +338,15 @@ namespace Alvorio.PingBiao.QingBiao.Entity
                     {
                         info.Dw = Convert.ToString(dr["Dw"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(dr["ZdSl"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["ZdSl"]))
                     {
                         info.ZdSl = Convert.ToDecimal(dr["ZdSl"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(dr["Zhdj"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["Zhdj"]))
                     {
                         info.Zhdj = Convert.ToDecimal(dr["Zhdj"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(dr["Zhhj"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["Zhhj"]))
                     {
                         info.Zhhj = Convert.ToDecimal(dr["Zhhj"]);
                     }

@@ -264,15 +264,15 @@ namespace Alvorio.PingBiao.QingBiao.Entity
                     {
                         model.Dw = Convert.ToString(dr["Dw"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(dr["Dj"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["Dj"]))
                     {
                         model.Dj =  Convert.ToDecimal(dr["Dj"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(dr["Hj"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["Hj"]))
                     {
                         model.Hj =  Convert.ToDecimal(dr["Hj"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(dr["Sl"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["Sl"]))
                     {
                         model.Sl =  Convert.ToDecimal(dr["Sl"]);
                     }
@@ -358,15 +358,15 @@ namespace Alvorio.PingBiao.QingBiao.Entity
                     {
                         model.Dw = Convert.ToString(dr["Dw"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(dr["Dj"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["Dj"]))
                     {
                         model.Dj = Convert.ToDecimal(dr["Dj"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(dr["Hj"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["Hj"]))
                     {
                         model.Hj=Convert.ToDecimal(dr["Hj"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(dr["Sl"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["Sl"]))
                     {
                        model.Sl=Convert.ToDecimal(dr["Sl"]);
                     }

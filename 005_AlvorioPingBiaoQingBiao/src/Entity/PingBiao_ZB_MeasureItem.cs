@@ -330,7 +330,7 @@ namespace Alvorio.PingBiao.QingBiao.Entity
                     {
                         model.Unit = Convert.ToString(dataReader["Unit"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(dataReader["Quantity"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dataReader["Quantity"]))
                     {
                         model.Quantity = Convert.ToDecimal(dataReader["Quantity"]);
                     }
@@ -423,7 +423,7 @@ namespace Alvorio.PingBiao.QingBiao.Entity
                     {
                         model.Unit = Convert.ToString(dataReader["Unit"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(dataReader["Quantity"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dataReader["Quantity"]))
                     {
                         model.Quantity = Convert.ToDecimal(dataReader["Quantity"]);
                     }

@@ -300,7 +300,7 @@ namespace Alvorio.PingBiao.QingBiao.Entity
                     {
                         model.Jsjc = Convert.ToString(dataReader["Jsjc"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(dataReader["Fl"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dataReader["Fl"]))
                     {
                         model.Fl = Convert.ToDecimal(dataReader["Fl"]);
                     }
@@ -384,7 +384,7 @@ namespace Alvorio.PingBiao.QingBiao.Entity
                     {
                         model.Jsjc = Convert.ToString(dataReader["Jsjc"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(dataReader["Fl"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dataReader["Fl"]))
                     {
                         model.Fl = Convert.ToDecimal(dataReader["Fl"]);
                     }

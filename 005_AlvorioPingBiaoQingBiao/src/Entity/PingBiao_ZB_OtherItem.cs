@@ -339,7 +339,7 @@ namespace Alvorio.PingBiao.QingBiao.Entity
                     {
                         tmpOtherItem.OtherItemType = Convert.ToString(rdr["OtherItemType"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(rdr["TotalPrice"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(rdr["TotalPrice"]))
                     {
                         tmpOtherItem.TotalPrice = Convert.ToDecimal(rdr["TotalPrice"]);
                     }
@@ -426,7 +426,7 @@ namespace Alvorio.PingBiao.QingBiao.Entity
                 {
                     tmpOtherItem.OtherItemType = Convert.ToString(item["OtherItemType"]);
                 }
-                if (ComFunction.IsDBNullOrEmpty(item["TotalPrice"]))
+                if (ComFunction.IsNotDBNullOrEmpty(item["TotalPrice"]))
                 {
                     tmpOtherItem.TotalPrice = Convert.ToDecimal(item["TotalPrice"]);
                 }

@@ -246,11 +246,11 @@ namespace Alvorio.PingBiao.QingBiao.Entity
                         model.Mc = Convert.ToString(dataReader["Mc"]);
                     }
 
-                    if (ComFunction.IsDBNullOrEmpty(dataReader["ZongheTotalPrice"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dataReader["ZongheTotalPrice"]))
                     {
                         model.ZongheTotalPrice = Convert.ToDecimal(dataReader["ZongheTotalPrice"].ToString() == "" ? "0" : dataReader["ZongheTotalPrice"].ToString());
                     }
-                    if (ComFunction.IsDBNullOrEmpty(dataReader["ZongheUnitPrice"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dataReader["ZongheUnitPrice"]))
                     {
                         model.ZongheUnitPrice = Convert.ToDecimal(dataReader["ZongheUnitPrice"].ToString() == "" ? "0" : dataReader["ZongheUnitPrice"].ToString());
                     }
@@ -267,7 +267,7 @@ namespace Alvorio.PingBiao.QingBiao.Entity
                     {
                         model.DanWeiGCName = Convert.ToString(dataReader["DanWeiGCName"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(dataReader["Quantity"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dataReader["Quantity"]))
                     {
                         model.Quantity = Convert.ToDecimal(dataReader["Quantity"].ToString()==""?"0" : dataReader["Quantity"].ToString());
                     }

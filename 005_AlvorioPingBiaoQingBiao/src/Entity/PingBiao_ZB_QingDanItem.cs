@@ -241,15 +241,15 @@ namespace Alvorio.PingBiao.QingBiao.Entity
                     {
                         item.Unit = Convert.ToString(dataReader["Unit"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(dataReader["Quantity"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dataReader["Quantity"]))
                     {
                         item.Quantity = Convert.ToDecimal(dataReader["Quantity"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(dataReader["ZongheUnitPrice"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dataReader["ZongheUnitPrice"]))
                     {
                         item.ZongheUnitPrice = Convert.ToDecimal(dataReader["ZongheUnitPrice"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(dataReader["ZongheTotalPrice"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dataReader["ZongheTotalPrice"]))
                     {
                         item.ZongheTotalPrice = Convert.ToDecimal(dataReader["ZongheTotalPrice"]);
                     }
@@ -344,15 +344,15 @@ namespace Alvorio.PingBiao.QingBiao.Entity
                 {
                     item.Unit = Convert.ToString(row["Unit"]);
                 }
-                if (ComFunction.IsDBNullOrEmpty(row["Quantity"]))
+                if (ComFunction.IsNotDBNullOrEmpty(row["Quantity"]))
                 {
                     item.Quantity = Convert.ToDecimal(row["Quantity"]);
                 }
-                if (ComFunction.IsDBNullOrEmpty(row["ZongheUnitPrice"]))
+                if (ComFunction.IsNotDBNullOrEmpty(row["ZongheUnitPrice"]))
                 {
                     item.ZongheUnitPrice = Convert.ToDecimal(row["ZongheUnitPrice"]);
                 }
-                if (ComFunction.IsDBNullOrEmpty(row["ZongheTotalPrice"]))
+                if (ComFunction.IsNotDBNullOrEmpty(row["ZongheTotalPrice"]))
                 {
                     item.ZongheTotalPrice = Convert.ToDecimal(row["ZongheTotalPrice"]);
                 }

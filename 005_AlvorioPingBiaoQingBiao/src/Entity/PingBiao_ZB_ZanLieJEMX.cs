@@ -314,7 +314,7 @@ namespace Alvorio.PingBiao.QingBiao.Entity
                     {
                         pingbiao_zb_zanlieItem.Dw = Convert.ToString(dr["Dw"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(dr["ZdJe"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["ZdJe"]))
                     {
                         pingbiao_zb_zanlieItem.ZdJe = Convert.ToDecimal(dr["ZdJe"]);
                     }
@@ -405,7 +405,7 @@ namespace Alvorio.PingBiao.QingBiao.Entity
                     {
                         dw_pingbiao_zb_zanlieItem.Dw = Convert.ToString(dr["Dw"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(dr["ZdJe"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["ZdJe"]))
                     {
                         dw_pingbiao_zb_zanlieItem.ZdJe = Convert.ToDecimal(dr["ZdJe"]);
                     }

@@ -314,7 +314,7 @@ namespace Alvorio.PingBiao.QingBiao.Entity
                     {
                         pingbiao_zb_zanlieItem.Gcnr = Convert.ToString(dr["Gcnr"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(dr["Je"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["Je"]))
                     {
                         pingbiao_zb_zanlieItem.Je = Convert.ToDecimal(dr["Je"]);
                     }
@@ -405,7 +405,7 @@ namespace Alvorio.PingBiao.QingBiao.Entity
                     {
                         dw_pingbiao_zb_zanlieItem.Gcnr = Convert.ToString(dr["Gcnr"]);
                     }
-                    if (ComFunction.IsDBNullOrEmpty(dr["Je"]))
+                    if (ComFunction.IsNotDBNullOrEmpty(dr["Je"]))
                     {
                         dw_pingbiao_zb_zanlieItem.Je = Convert.ToDecimal(dr["Je"]);
                     }
