@@ -175,7 +175,7 @@ namespace Alvorio.PingBiao.QingBiao.Eco
                     dicZBZhuanYeGCZGJMXDv[DanWeiGCNo][xh]
                     )
                 {
-                    continue;
+                    return;
                 }
 
                 //多项

@@ -83,7 +83,7 @@ namespace Alvorio.PingBiao.QingBiao.Eco_DL
 
                 if (dvZB.Table.Select("XH='" + EscapeSql(XH) + "'").Length > 1)
                 {
-                    continue;
+                    return;
                 }
 
                 if (QingBiaoCfgDL.ZljeDXError && !dicZB.ContainsKey(k.Key))

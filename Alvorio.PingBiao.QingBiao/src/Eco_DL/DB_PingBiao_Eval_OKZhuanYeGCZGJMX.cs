@@ -84,7 +84,7 @@ namespace Alvorio.PingBiao.QingBiao.Eco_DL
                 string RightContent = "";
                 if (dvZB.Table.Select("XH='" + EscapeSql(XH) + "'").Length > 1)
                 {
-                    continue;
+                    return;
                 }
                 if (QingBiaoCfgDL.ZygczgjDuoXiang && !dicZB.ContainsKey(k.Key))
                 {

@@ -101,7 +101,7 @@ namespace Alvorio.PingBiao.QingBiao.Eco_TD
                 ErrorContent = "";
                 if (dvZB.Table.Select("XH='" + EscapeSql(TB_XH) + "'").Length > 1)
                 {
-                    continue;
+                    return;
                 }
                 if (QingBiaoCfgTD.ZljeDXError && !lstZB.ContainsKey(kv.Key))
                 {

@@ -104,7 +104,7 @@ namespace Alvorio.PingBiao.QingBiao.Eco_TD
 
                 if (dvZB.Table.Select("XH='" + EscapeSql(TB_XH) + "'").Length > 1)
                 {
-                    continue;
+                    return;
                 }
                 if (QingBiaoCfgTD.ZygczgjDuoXiang && !lstZB.ContainsKey(kv.Key))
                 {
