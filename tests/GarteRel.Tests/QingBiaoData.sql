@@ -3,9 +3,9 @@ INSERT INTO PingBiao_KaibiaoTouBiao(BiaoDuanGuid,DanWeiGuid,DanWeiName,AnBiaoNo,
   VALUES('B1','T1','投标单位一','A1','1','0','1',1,1000);
 INSERT INTO PingBiao_ZB_DanWeiGC(BiaoDuanGuid,DanWeiGuid,GCType,DanWeiGCNo,DanWeiGCName,Parent_No)
   VALUES('B1','ZB001','2','U1','土建','D1'),('B1','ZB001','1','D1','一标段',''),('B1','T1','2','U1','土建','D1'),('B1','T1','1','D1','一标段','');
--- 清单：招标数量 100，投标数量 90、综合单价 10；投标合价 950 与 10*90 不符
+-- 清单：招标数量 100，投标数量 90、综合单价 10；投标合价 950 与 10*90 不符；投标缺招标的挖一般土方（5 m3，招标单价 20）
 INSERT INTO PingBiao_ZB_QingDanItem(BiaoDuanGuid,DanWeiGCNo,DanWeiGCName,QingDanNO,QingDanName,XiangMuTZ,Unit,Quantity,ZongheUnitPrice,ZongheTotalPrice,QingDanType,Zgj)
-  VALUES('B1','U1','土建','010101001001','平整场地','一类土','m2',100,0,0,'1',0);
+  VALUES('B1','U1','土建','010101001001','平整场地','一类土','m2',100,0,0,'1',0),('B1','U1','土建','010101002001','挖一般土方','','m3',5,20,100,'1',0);
 INSERT INTO PingBiao_TB_QingDanItem(BiaoDuanGuid,DanWeiGuid,DanWeiName,DanWeiGCNo,DanWeiGCName,QingDanNO,QingDanName,XiangMuTZ,Unit,Quantity,
   ZongHeUnitPrice,ZongHeTotalPrice,QingDanType,Zgj,Quantity_OK,ZongHeUnitPrice_OK,ZongHeTotalPrice_OK,
   LaborUnitPrice_OK,MaterialUnitPrice_OK,MachineUnitPrice_OK,OverheadUnitPrice_OK,Profit_OK,zgj_OK)

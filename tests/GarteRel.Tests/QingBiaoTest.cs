@@ -77,8 +77,10 @@ namespace GarteRel.Tests
             DataRow row = m_Fixture.Rows("1", "PingBiao_Eval_QingDanAccordCheck", "QingDanNO='010101001001'").Single();
             Assert.Equal("7", row["ErrorType"]);
             Assert.Equal(100.0, (double)row["TiaoZhengTotal"]);
-            //窗体显示的就是这一行
-            Assert.Equal("7", m_Fixture.Shown["1"][0]["ErrorType"]);
+            //投标缺的清单按招标单价乘招标数量调整
+            Assert.Equal(100.0, (double)m_Fixture.Rows("1", "PingBiao_Eval_QingDanAccordCheck", "QingDanNO='010101002001' and TiaoZhengType='801'").Single()["TiaoZhengTotal"]);
+            //窗体显示的就是这两行
+            Assert.Equal(new[] { "7", "8" }, m_Fixture.Shown["1"].Cast<DataRowView>().Select(r => r["ErrorType"].ToString()).OrderBy(t => t).ToArray());
         }
 
         [Fact]
@@ -128,6 +130,7 @@ namespace GarteRel.Tests
         {
             Assert.DoesNotContain("出错", m_Fixture.Messages[pt]);
             Assert.Equal("7", m_Fixture.Rows(pt, "PingBiao_Eval_QingDanAccordCheck", "QingDanNO='010101001001'").Single()["ErrorType"]);
+            Assert.Equal(100.0, (double)m_Fixture.Rows(pt, "PingBiao_Eval_QingDanAccordCheck", "QingDanNO='010101002001' and TiaoZhengType='801'").Single()["TiaoZhengTotal"]);
             Assert.Equal(2, m_Fixture.Rows(pt, "PingBiao_Eval_MeasureAccordCheck", "TiaoZhengType='801'").Length);
             Assert.Empty(m_Fixture.Rows(pt, "PingBiao_Eval_MathErrors", "ErrorType='10'"));
         }

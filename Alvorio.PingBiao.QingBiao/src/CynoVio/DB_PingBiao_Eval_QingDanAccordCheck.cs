@@ -243,6 +243,10 @@ namespace Alvorio.PingBiao.QingBiao.CynoVio
             {
                 ZongHeUnitPrice = lstTB[QingDanNo].ZongHeUnitPrice;
             }
+            else if (lstZB.ContainsKey(QingDanNo))
+            {
+                ZongHeUnitPrice = lstZB[QingDanNo].ZongheUnitPrice;
+            }
 
             if (lstZB.ContainsKey(QingDanNo))
             {

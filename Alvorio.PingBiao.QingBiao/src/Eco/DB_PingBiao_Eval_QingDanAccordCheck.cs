@@ -722,6 +722,10 @@ namespace Alvorio.PingBiao.QingBiao.Eco
             {
                 UnitPrice = lstTB[QingDanNo].ZongHeUnitPrice;
             }
+            else if (lstZB.ContainsKey(QingDanNo))
+            {
+                UnitPrice = lstZB[QingDanNo].ZongheUnitPrice;
+            }
             if (lstZB.ContainsKey(QingDanNo))
             {
                 ZBQuantity = lstZB[QingDanNo].Quantity;

@@ -524,6 +524,10 @@ namespace Alvorio.PingBiao.QingBiao.Eco_DL
             {
                 ZongHeUnitPrice = lstTB[QingDanNo].ZongHeUnitPrice;
             }
+            else if (lstZB.ContainsKey(QingDanNo))
+            {
+                ZongHeUnitPrice = lstZB[QingDanNo].ZongheUnitPrice;
+            }
             if (lstZB.ContainsKey(QingDanNo))
             {
                 ZhaoBiaoQty = lstZB[QingDanNo].Quantity;

@@ -189,6 +189,8 @@ namespace Alvorio.PingBiao.QingBiao.Eco_H
 
             if (lstTB.ContainsKey(QingDanNo))
                 UnitPrice = lstTB[QingDanNo].ZongHeUnitPrice;
+            else if (lstZB.ContainsKey(QingDanNo))
+                UnitPrice = lstZB[QingDanNo].ZongheUnitPrice;
 
             if (lstZB.ContainsKey(QingDanNo))
                 Quantity_ZB = lstZB[QingDanNo].Quantity;

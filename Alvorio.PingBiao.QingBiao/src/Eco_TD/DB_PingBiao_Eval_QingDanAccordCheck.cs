@@ -402,6 +402,10 @@ namespace Alvorio.PingBiao.QingBiao.Eco_TD
             {
                 DanJia = lstTB[QingDanNo].ZongHeUnitPrice;
             }
+            else if (lstZB.ContainsKey(QingDanNo))
+            {
+                DanJia = lstZB[QingDanNo].ZongheUnitPrice;
+            }
             if (lstZB.ContainsKey(QingDanNo))
             {
                 QingDanSL = lstZB[QingDanNo].Quantity;
